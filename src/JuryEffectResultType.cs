@@ -1,0 +1,7 @@
+/// <summary>
+/// Competition is 0 and is what an unset field of this type holds.
+/// </summary>
+public enum JuryEffectResultType
+{
+    Competition, Linear, Instant, Lean
+}
