@@ -590,9 +590,11 @@ public class JurorTweenController : MonoBehaviourWait
 
 public enum JuryEffectResultType
 {
+    Competition,
     Unity,
     Instant,
     Linear,
     Lean,
-    BarTween
+    BarTween,
+    Randomized
 }
