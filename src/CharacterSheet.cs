@@ -583,7 +583,7 @@ public class CharacterSheet
     /// Returns true when there are no groups or no rules. Otherwise the two groups are evaluated,
     /// joined by AND or OR, time may be passed, and stats may be raised.
     /// </summary>
-    public bool CheckStatRuleGroupBinding(DialogueItemEntity d, EStatCheckType type, bool passedTime, bool canIncreaseStat)
+    public bool CheckStatRuleGroupBinding(DialogueItemEntity d, EStatCheckType type, bool passedTime = false, bool canIncreaseStat = true)
     {
         int timePassedOne = 0;
         int timePassedTwo = 0;
@@ -956,7 +956,7 @@ public class CharacterSheet
     {
         foreach (StatCheckRuleEntity sCheckRule in statCheckRules)
         {
-            if (type == EStatCheckType.MinMaxAndModifier)
+            if (type == EStatCheckType.Full)
             {
                 // The && operator short-circuits. The random roll is made only when the stat is
                 // already inside the min/max range.

@@ -674,7 +674,7 @@ public class CourtroomArgumentsUIController : MonoBehaviourWait
             Debug.Log("Variation Lost:" + d.uniqueName);
         }
         var tempItemUniqueName = d.uniqueName;
-        var createdButton = courtroomController.GetComponent<ChatUIController>().CreateAnswerItem(currentArgument, tweenAction: delegate { });
+        var createdButton = courtroomController.GetComponent<ChatUIController>().CreateAnswerItem(currentArgument, actions: delegate { });
 
         //Set Tween Information
         createdButton.gameObject.AddComponent<ArgumentVariationStateEntity>().buttonVariationState = VariationState.DEFAULT;

@@ -248,7 +248,7 @@ public class CourtroomTweenController : MonoBehaviourWait
     {
         courtroomUIController.SpeakerText.gameObject.SetActive(false);
         courtroomUIController.SpeakingText.gameObject.SetActive(false);
-        courtroomUIController.HideActionBarButtons();
+        courtroomUIController.HideActionBarButtons("player");
     }
 
     private void CloseAttorneyAndPlaintiffFramesAndCredibilityBars(Events.UnityAction actionEnd) 

@@ -1036,7 +1036,7 @@ public class CurrentCaseController : MonoBehaviour
     /// Marks d as passed or not in every rule that lists it as an object. Allows are processed
     /// before restricts.
     /// </summary>
-    public void MarkAllowAndRestricts(DialogueItemEntity d, int isPassed, bool isCourtroomAllowsAndRestricts)
+    public void MarkAllowAndRestricts(DialogueItemEntity d, int isPassed, bool isCourtroomAllowsAndRestricts = false)
     {
         if(d.allows.Count > 0)
         {
@@ -1053,7 +1053,7 @@ public class CurrentCaseController : MonoBehaviour
     /// Sets isPassed for d in every allow where d is an object, then resets every restrict entry of
     /// the same subject to 0, so the newly enabled subject is not restricted at once.
     /// </summary>
-    public void MarkDialoguesAllowed(DialogueItemEntity d, int isPassed, bool isObjectionAllow)
+    public void MarkDialoguesAllowed(DialogueItemEntity d, int isPassed = 1, bool isObjectionAllow = false)
     {
         //Diğer Allow gruplarındaki ObjectName'leri kökten verilen d entity ile listeler.
         //Listeledikten sonra gerekli grubun isPassed'i d'nin isPassed'ine atanır.
@@ -1111,7 +1111,7 @@ public class CurrentCaseController : MonoBehaviour
     /// Mirror of MarkDialoguesAllowed: marks d in every restrict and resets all allow entries of
     /// the same subject to 0.
     /// </summary>
-    public void MarkDialoguesRestricted(DialogueItemEntity d, int isPassed, bool isObjectionRestrict)
+    public void MarkDialoguesRestricted(DialogueItemEntity d, int isPassed = 1, bool isObjectionRestrict = false)
     {
         bool allowFileNeedsSave = false;
         foreach (JSONRestrict j in currentCaseRestricts.restricts)

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 [System.Serializable]
-public class DialogueItemEntity 
+public class DialogueItemEntity : Diskable
 {
     public string uniqueName;
     public string characterName;

@@ -121,7 +121,7 @@ public class GradientTweener : MonoBehaviourWait {
     /// third branch passes null instead of onComplete, so callers using that gradient type get no
     /// completion.
     /// </summary>
-    public void TweenGradientSingleColor(Color single,float duration,UnityAction onComplete,bool isInstant = false) {
+    public void TweenGradientSingleColor(Color single,float duration,UnityAction onComplete = null,bool isInstant = false) {
 
         if (!isInstant) {
             if (currentType == GradientType.DefaultGradient) {

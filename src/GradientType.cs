@@ -3,7 +3,7 @@
 /// </summary>
 public enum GradientType
 {
-    TriangleGradient,
+    DefaultGradient,
     TwoColoredGradient,
     TwoColoredTwoMidGradient,
     TwoColoredTwoMidGradient2

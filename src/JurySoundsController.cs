@@ -132,7 +132,7 @@ public class JurySoundsController : MonoBehaviourWait
         mumblingStarted = true;
     }
 
-    public void StopMumbling(float finishDuration, float vol)
+    public void StopMumbling(float finishDuration = 0.5f, float vol = 0f)
     {
         if (!mumblingStarted)
             return;

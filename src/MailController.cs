@@ -226,7 +226,7 @@ public class MailController : MonoBehaviourWait
         // The old buttons and their children are cleared first, so reopening the inbox does not
         // add the same entries twice.
         mailButtons.Clear();
-        mailContentParent.DeleteChilds();
+        TransformHelper.DeleteChilds(mailContentParent);
         int i = 0;
         foreach (var mail in allMails)
         {

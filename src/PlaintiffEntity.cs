@@ -480,9 +480,9 @@ public class PlaintiffEntity
     {
         foreach (StatCheckRuleEntity scrE in statCheckRules)
         {
-            if (type == EStatCheckType.All)
+            if (type == EStatCheckType.Full)
             {
-                // With All, && short-circuits, so the modifier roll happens only when the range
+                // With Full, && short-circuits, so the modifier roll happens only when the range
                 // check passes. The random stream is therefore consumed only on range successes.
                 if (this.CheckStatRule(scrE) && this.CheckStatRuleModifier(scrE))
                 {

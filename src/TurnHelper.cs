@@ -612,6 +612,7 @@ public class TurnHelper : MonoBehaviourWait
                      if (playerSkipCount == 1)
                      {
                          this.cController.EndOfTheGame();
+                         return;
                      }
                      // Records that the prosecution passed this turn. Any successful call resets
                      // it to 0 below.

@@ -3,5 +3,5 @@
 /// </summary>
 public enum TypeWriterSoundStyle
 {
-    Attorney, Client, NoteTaking, Other
+    Attorney, Client, NoteTaking, Other, Business
 }

@@ -9,6 +9,7 @@ namespace ELVAVAN
         Right,
         Answer,
         Narrative,
-        NarrativeMultiple
+        NarrativeMultiple,
+        FullScreen
     }
 }

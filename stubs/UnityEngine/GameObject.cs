@@ -56,6 +56,7 @@ namespace UnityEngine
                 return transform;
             }
             var component = (Component)Activator.CreateInstance(type, true);
+            FillSerializedDefaults(component);
             component.gameObject = this;
             components.Add(component);
             PlayerLoop.Sync(component);

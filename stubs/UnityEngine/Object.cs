@@ -121,8 +121,30 @@ namespace UnityEngine
             for (var t = type; t != null && t != typeof(object) && t != typeof(Object) && t != typeof(Component)
                  && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsInitOnly && !f.IsNotSerialized)
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)))
                         yield return f;
+        }
+
+        /// <summary>
+        /// As Unity's serializer does for a component in a scene, null strings, lists, arrays and
+        /// serializable classes among the serialized fields are filled with empty ones.
+        /// </summary>
+        internal static void FillSerializedDefaults(object target, int depth = 0)
+        {
+            foreach (var field in SerializedFields(target.GetType()))
+            {
+                var type = field.FieldType;
+                if (field.GetValue(target) != null || typeof(Object).IsAssignableFrom(type) || depth > 7) continue;
+                if (type == typeof(string)) field.SetValue(target, "");
+                else if (type.IsArray) field.SetValue(target, Array.CreateInstance(type.GetElementType(), 0));
+                else if (type.IsClass && !type.IsAbstract && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly
+                         || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                {
+                    var value = Activator.CreateInstance(type, true);
+                    field.SetValue(target, value);
+                    if (!type.IsGenericType) FillSerializedDefaults(value, depth + 1);
+                }
+            }
         }
 
         static object CopyValue(object value, object current, Dictionary<Object, Object> map, int depth)

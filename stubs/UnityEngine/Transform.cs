@@ -122,6 +122,12 @@ namespace UnityEngine
             if (direction.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(direction);
         }
 
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            var direction = worldPosition - position;
+            if (direction.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(direction, worldUp);
+        }
+
         internal override void DestroyNow() => destroyed = true;
     }
 

@@ -1,0 +1,5 @@
+public enum CallPanelState
+{
+    OPEN,
+    CLOSED
+}
