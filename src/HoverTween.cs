@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Pixelplacement;
+using Pixelplacement.TweenSystem;
 using UnityEngine.EventSystems;
 
 /// <summary>

@@ -487,7 +487,7 @@ public class MainController : MonoBehaviourWait
         if (InstallController.activeSelf)
         {
             UIInstallController uIInstall = InstallController.GetComponent<UIInstallController>();
-            charSheet.NewCharacterSheet(uIInstall.CharacternameText.text, uIInstall.perception, uIInstall.charisma, uIInstall.intelligence, uIInstall.vigor, uIInstall.elites, uIInstall.bureaucrats, uIInstall.academics, uIInstall.underworld, 0, 0, 0, 0, 0);
+            charSheet.NewCharacterSheet(uIInstall.CharacternameText.text, uIInstall.perception, uIInstall.charisma, uIInstall.intelligence, uIInstall.vigor, uIInstall.elites, uIInstall.bureaucrats, uIInstall.academics, uIInstall.underworld, InstallController.GetComponentInChildren<ChooseCharacterUIController>().SelectedCharacter, 0, 0, 0, 0);
             charSheet.FillFromLocal();
             charSheet.NewPrevCharacterSheet();
             GetComponent<TimeManagement>().enabled = true;

@@ -10,141 +10,139 @@ using UnityEngine;
 using Pixelplacement;
 using Object = UnityEngine.Object;
 
-// TweenBase sits in the global namespace, not in Pixelplacement.TweenSystem: src names it in files that
-// import only Pixelplacement (HoverTween), only Pixelplacement.TweenSystem (UITweenController,
-// CinematicHandler) or both, and only a global type resolves in all three without ambiguity.
-public abstract class TweenBase
-{
-    static readonly List<TweenBase> active = new List<TweenBase>();
-    static bool hooked;
-
-    // A destroyed target ends the tween; a new tween on the same target and property ends the old one.
-    readonly Object target;
-    readonly string property;
-    float duration, delay;
-    AnimationCurve easeCurve;
-    Tween.LoopType loop;
-    Action startCallback, completeCallback;
-    bool obeyTimescale, easeInCompleted;
-
-    float clock;          // seconds since (re)start, delay included
-    bool begun, backwards;
-
-    /// <summary>Freezes the tween where it is.</summary>
-    public void Stop() => active.Remove(this);
-
-    /// <summary>Plays the tween again from its start value, delay included.</summary>
-    public void Start()
-    {
-        clock = 0f;
-        begun = backwards = false;
-        if (!active.Contains(this)) active.Add(this);
-    }
-
-    /// <summary>Jumps to the end value and runs the complete callback.</summary>
-    public void Finish()
-    {
-        active.Remove(this);
-        if (TargetGone) return;
-        if (!begun) CaptureStart();
-        Apply(1f, false);
-        completeCallback?.Invoke();
-    }
-
-    protected TweenBase(Object target, string property)
-    {
-        this.target = target;
-        this.property = property;
-    }
-
-    internal TweenBase Play(float duration, float delay, AnimationCurve easeCurve, Tween.LoopType loop, Action startCallback, Action completeCallback,
-        bool obeyTimescale, bool easeInCompleted)
-    {
-        this.duration = duration;
-        this.delay = delay;
-        this.easeCurve = easeCurve;
-        this.loop = loop;
-        this.startCallback = startCallback;
-        this.completeCallback = completeCallback;
-        this.obeyTimescale = obeyTimescale;
-        this.easeInCompleted = easeInCompleted;
-        if (!hooked)
-        {
-            hooked = true;
-            PlayerLoop.Updating += TickAll;
-        }
-        Start();
-        return this;
-    }
-
-    bool TargetGone => !ReferenceEquals(target, null) && !target;
-
-    static void TickAll()
-    {
-        foreach (var tween in active.ToList())
-        {
-            if (!active.Contains(tween)) continue;
-            try { tween.Tick(); }
-            catch (Exception e)
-            {
-                active.Remove(tween);
-                Debug.LogException(e);
-            }
-        }
-    }
-
-    void Tick()
-    {
-        if (TargetGone)
-        {
-            active.Remove(this);
-            return;
-        }
-        clock += obeyTimescale ? Time.deltaTime : Time.unscaledDeltaTime;
-        if (clock < delay) return;
-        if (!begun)
-        {
-            begun = true;
-            if (target is object)
-                foreach (var other in active.Where(t => t != this && t.property == property && ReferenceEquals(t.target, target)).ToList())
-                    active.Remove(other);
-            CaptureStart();
-            startCallback?.Invoke();
-            if (!active.Contains(this)) return;
-        }
-        float elapsed = clock - delay;
-        if (duration > 0f && elapsed < duration)
-        {
-            Apply(elapsed / duration, backwards);
-            return;
-        }
-        // One pass is over.
-        if (loop == Tween.LoopType.None || easeInCompleted)
-        {
-            active.Remove(this);
-            Apply(1f, backwards);
-            completeCallback?.Invoke();
-            return;
-        }
-        if (loop == Tween.LoopType.PingPong) backwards = !backwards;
-        clock = delay + (duration > 0f ? elapsed % duration : 0f);
-        Apply((clock - delay) / Math.Max(duration, 1e-6f), backwards);
-    }
-
-    void Apply(float percentage, bool reversed)
-    {
-        float eased = easeCurve != null ? easeCurve.Evaluate(percentage) : percentage;
-        Set(reversed ? 1f - eased : eased);
-    }
-
-    /// <summary>Reads the start value from the target if the call gave none (once, when the tween first begins).</summary>
-    internal abstract void CaptureStart();
-
-    internal abstract void Set(float amount);
-}
-
 namespace Pixelplacement.TweenSystem
 {
+    public abstract class TweenBase
+    {
+        static readonly List<TweenBase> active = new List<TweenBase>();
+        static bool hooked;
+
+        // A destroyed target ends the tween; a tween on the same target and property ends the older one when
+        // it begins (after its delay). Value tweens have no target.
+        readonly Object target;
+        readonly string property;
+        float duration, delay;
+        AnimationCurve easeCurve;
+        Tween.LoopType loop;
+        Action startCallback, completeCallback;
+        bool obeyTimescale, easeInCompleted;
+
+        float clock;          // seconds since (re)start, delay included
+        bool begun, backwards;
+
+        protected TweenBase(Object target, string property)
+        {
+            this.target = target;
+            this.property = property;
+        }
+
+        /// <summary>Freezes the tween where it is.</summary>
+        public void Stop() => active.Remove(this);
+
+        /// <summary>Plays the tween again from its start value, delay included.</summary>
+        public void Start()
+        {
+            clock = 0f;
+            begun = backwards = false;
+            if (!active.Contains(this)) active.Add(this);
+        }
+
+        /// <summary>Jumps to the end value and runs the complete callback.</summary>
+        public void Finish()
+        {
+            active.Remove(this);
+            if (TargetGone) return;
+            if (!begun) CaptureStart();
+            Apply(1f, false);
+            completeCallback?.Invoke();
+        }
+
+        internal TweenBase Play(float duration, float delay, AnimationCurve easeCurve, Tween.LoopType loop, Action startCallback, Action completeCallback,
+            bool obeyTimescale, bool easeInCompleted)
+        {
+            this.duration = duration;
+            this.delay = delay;
+            this.easeCurve = easeCurve;
+            this.loop = loop;
+            this.startCallback = startCallback;
+            this.completeCallback = completeCallback;
+            this.obeyTimescale = obeyTimescale;
+            this.easeInCompleted = easeInCompleted;
+            if (!hooked)
+            {
+                hooked = true;
+                PlayerLoop.Updating += TickAll;
+            }
+            Start();
+            return this;
+        }
+
+        bool TargetGone => !ReferenceEquals(target, null) && !target;
+
+        static void TickAll()
+        {
+            foreach (var tween in active.ToList())
+            {
+                if (!active.Contains(tween)) continue;
+                try { tween.Tick(); }
+                catch (Exception e)   // a throwing callback is logged and ends only its own tween
+                {
+                    active.Remove(tween);
+                    Debug.LogException(e);
+                }
+            }
+        }
+
+        void Tick()
+        {
+            if (TargetGone)
+            {
+                active.Remove(this);
+                return;
+            }
+            clock += obeyTimescale ? Time.deltaTime : Time.unscaledDeltaTime;
+            if (clock < delay) return;
+            if (!begun)
+            {
+                begun = true;
+                if (!ReferenceEquals(target, null))
+                    foreach (var other in active.Where(t => t != this && t.property == property && ReferenceEquals(t.target, target)).ToList())
+                        active.Remove(other);
+                CaptureStart();
+                startCallback?.Invoke();
+                if (!active.Contains(this)) return;
+            }
+            float elapsed = clock - delay;
+            if (duration > 0f && elapsed < duration)
+            {
+                Apply(elapsed / duration, backwards);
+                return;
+            }
+            // One pass is over.
+            if (loop == Tween.LoopType.None || easeInCompleted)
+            {
+                active.Remove(this);
+                Apply(1f, backwards);
+                completeCallback?.Invoke();
+                return;
+            }
+            if (loop == Tween.LoopType.PingPong) backwards = !backwards;
+            clock = delay + (duration > 0f ? elapsed % duration : 0f);
+            Apply((clock - delay) / Math.Max(duration, 1e-6f), backwards);
+        }
+
+        void Apply(float percentage, bool reversed)
+        {
+            float eased = easeCurve != null ? easeCurve.Evaluate(percentage) : percentage;
+            Set(reversed ? 1f - eased : eased);
+        }
+
+        /// <summary>Reads the start value from the target if the call gave none (once, when the tween first begins).</summary>
+        internal abstract void CaptureStart();
+
+        internal abstract void Set(float amount);
+    }
+
     internal sealed class TweenOf<T> : TweenBase
     {
         readonly Func<T> read;

@@ -45,7 +45,8 @@ namespace UnityEngine
         public static void Log(object message) => Application.Log(message?.ToString() ?? "Null", "", LogType.Log);
         public static void LogWarning(object message) => Application.Log(message?.ToString() ?? "Null", "", LogType.Warning);
         public static void LogError(object message) => Application.Log(message?.ToString() ?? "Null", "", LogType.Error);
-        public static void LogException(Exception exception) => Application.Log(exception.GetType().Name + ": " + exception.Message, exception.StackTrace, LogType.Exception);
+        public static void LogException(Exception exception) =>
+            Application.Log(exception.GetType().Name + ": " + exception.Message + "\n" + exception.StackTrace, exception.StackTrace, LogType.Exception);
 
         /// <summary>Nothing is drawn.</summary>
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }

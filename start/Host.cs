@@ -1,0 +1,76 @@
+// The host's part of Unity: it registers the scene builders with the engine stand-in, loads the
+// first scene, and turns the player's commands into clicks, typing, key presses and frames.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+public class Host
+{
+    public bool QuitRequested { get; private set; }
+
+    public Host()
+    {
+        // The game writes and reads its dates in the current culture; saves are made in the invariant one.
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Application.quitting += () => QuitRequested = true;
+    }
+
+    public void Boot()
+    {
+        PlayerLoop.RegisterScene(0, () => new GameScene().Build());
+        SceneManager.LoadScene(0);
+        PlayerLoop.Frame();
+    }
+
+    /// <summary>Runs one command; every command but wait is followed by one frame.</summary>
+    public void Execute(string line)
+    {
+        var parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+        if (parts.Length == 0) return;
+        switch (parts[0])
+        {
+            case "click" when parts.Length > 1: Click(string.Join(" ", parts.Skip(1))); break;
+            case "type" when parts.Length > 1: Type(parts[1], parts.Length > 2 ? parts[2] : ""); break;
+            case "key" when parts.Length > 1 && Enum.TryParse(parts[1], out KeyCode key): Input.Press(key); break;
+            case "wait" when parts.Length > 1: PlayerLoop.Run(float.Parse(parts[1], CultureInfo.InvariantCulture)); return;
+            case "show": foreach (var text in ShownTexts()) Console.WriteLine(text); break;
+            case "quit": QuitRequested = true; return;
+            default: Console.WriteLine("Unknown command: " + line); return;
+        }
+        PlayerLoop.Frame();
+    }
+
+    /// <summary>A click on the active, interactable button or toggle of that name.</summary>
+    public void Click(string name)
+    {
+        var button = Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.interactable && b.enabled);
+        var toggle = Object.FindObjectsOfType<Toggle>().FirstOrDefault(t => t.name == name && t.interactable && t.enabled);
+        if (button != null) button.onClick.Invoke();
+        else if (toggle != null) toggle.isOn = !toggle.isOn;
+        else Console.WriteLine("No active button " + name);
+    }
+
+    public void Type(string name, string text)
+    {
+        var field = Object.FindObjectsOfType<InputField>().FirstOrDefault(f => f.name == name && f.interactable);
+        if (field == null)
+        {
+            Console.WriteLine("No active input field " + name);
+            return;
+        }
+        field.text = text;
+        field.onEndEdit.Invoke(text);
+    }
+
+    /// <summary>The texts on screen: every active Text and TMP_Text that shows something.</summary>
+    public List<string> ShownTexts() =>
+        Object.FindObjectsOfType<Text>().Where(t => t.enabled).Select(t => t.text)
+            .Concat(Object.FindObjectsOfType<TMP_Text>().Where(t => t.enabled).Select(t => t.text))
+            .Where(t => t.Trim() != "").ToList();
+}
