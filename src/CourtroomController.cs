@@ -374,6 +374,7 @@ public class CourtroomController : MonoBehaviourWait
             string rest = GetTranslated("This is all I need for now. Thanks.") + " " + GetTranslated("Defense rests, your honor.");
             chat.CreateAnswerItem(rest, () =>
             {
+                speechCount++;
                 ClearAnswers();
                 turnHelper.EndPlayerWitness();
             });

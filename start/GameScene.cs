@@ -68,9 +68,11 @@ public partial class GameScene
     public static Button Button(string name, Transform parent, UnityAction onClick = null, string text = null)
     {
         var button = Ui(name, parent).AddComponent<Button>();
-        button.gameObject.AddComponent<Image>();
+        var hover = button.gameObject.AddComponent<HoverTween>();
+        hover.original = hover.hoverColor = Color.white;
+        hover.effectedImages = button.gameObject.AddComponent<Image>();
         if (onClick != null) UnityEventTools.AddPersistentListener(button.onClick, onClick);
-        if (text != null) Label("Text", button.transform, text);
+        if (text != null) hover.effectedText = Label("Text", button.transform, text);
         return button;
     }
 

@@ -21,10 +21,12 @@ public class Host
         Application.quitting += () => QuitRequested = true;
     }
 
-    public void Boot()
+    /// <summary>Scene 0 is the game; scene 1 is the translation tool.</summary>
+    public void Boot(int scene = 0)
     {
         PlayerLoop.RegisterScene(0, () => new GameScene().Build());
-        SceneManager.LoadScene(0);
+        PlayerLoop.RegisterScene(1, () => new TranslationScene().Build());
+        SceneManager.LoadScene(scene);
         PlayerLoop.Frame();
     }
 
@@ -51,21 +53,33 @@ public class Host
     {
         var button = Object.FindObjectsOfType<Button>().FirstOrDefault(b => b.name == name && b.interactable && b.enabled);
         var toggle = Object.FindObjectsOfType<Toggle>().FirstOrDefault(t => t.name == name && t.interactable && t.enabled);
-        if (button != null) button.onClick.Invoke();
-        else if (toggle != null) toggle.isOn = !toggle.isOn;
-        else Console.WriteLine("No active button " + name);
+        try
+        {
+            // As Unity's event system does, an exception in a click's handlers is logged.
+            if (button != null) button.onClick.Invoke();
+            else if (toggle != null) toggle.isOn = !toggle.isOn;
+            else Console.WriteLine("No active button " + name);
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e is System.Reflection.TargetInvocationException t ? t.InnerException : e);
+        }
     }
 
+    /// <summary>Types into the active input field of that name, or sets the slider of that name to the number.</summary>
     public void Type(string name, string text)
     {
         var field = Object.FindObjectsOfType<InputField>().FirstOrDefault(f => f.name == name && f.interactable);
-        if (field == null)
+        var slider = Object.FindObjectsOfType<Slider>().FirstOrDefault(s => s.name == name && s.interactable);
+        if (field != null)
         {
-            Console.WriteLine("No active input field " + name);
-            return;
+            field.text = text;
+            field.onEndEdit.Invoke(text);
         }
-        field.text = text;
-        field.onEndEdit.Invoke(text);
+        else if (slider != null && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
+            slider.value = value;
+        else
+            Console.WriteLine("No active input field " + name);
     }
 
     /// <summary>The texts on screen: every active Text and TMP_Text that shows something.</summary>

@@ -4,10 +4,11 @@ using System;
 
 static class Program
 {
-    static void Main()
+    /// <summary>With the argument "translation" it opens the translation tool's scene instead of the game.</summary>
+    static void Main(string[] args)
     {
         var host = new Host();
-        host.Boot();
+        host.Boot(args.Length > 0 && args[0] == "translation" ? 1 : 0);
         Console.WriteLine("Commands: click NAME, type NAME TEXT, key KEY, wait SECONDS, show, quit");
         string line;
         while (!host.QuitRequested && (line = Console.ReadLine()) != null)

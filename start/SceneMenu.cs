@@ -51,6 +51,9 @@ public partial class GameScene
         Button("QuitToMenu", main.menu.transform, main.QuitToMenu, "Quit to menu");
         main.quit = Button("Quit", main.menu.transform, main.QuitGame, "Quit").GetComponentInChildren<Text>();
         main.canvasGroups = new[] { canvas.gameObject.AddComponent<CanvasGroup>() };
+        foreach (var label in main.menu.GetComponentsInChildren<Text>())
+            label.gameObject.AddComponent<UITranslated>();
+        Button("MenuButton", canvas, main.MenuToggle, "Menu");
 
         BuildInstall();
         BuildOptions(options);

@@ -100,7 +100,7 @@ public class WebRequestHelper : MonoBehaviour
             {
                 form.AddField(postParameters[cnt], postParameters[cnt + 1]);
             }
-            cnt += 1;
+            cnt += 2;
 
         }
 

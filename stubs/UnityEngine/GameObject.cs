@@ -85,15 +85,17 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
+        /// <summary>As in Unity, the object it is called on is searched even when inactive; below it, only active objects.</summary>
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
-            SelfAndDescendants().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
+            SelfAndDescendants(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
 
-        internal IEnumerable<GameObject> SelfAndDescendants()
+        internal IEnumerable<GameObject> SelfAndDescendants(bool includeInactive = true)
         {
             yield return this;
             foreach (Transform child in transform)
-                foreach (var g in child.gameObject.SelfAndDescendants())
-                    yield return g;
+                if (includeInactive || child.gameObject.activeSelf)
+                    foreach (var g in child.gameObject.SelfAndDescendants(includeInactive))
+                        yield return g;
         }
 
         /// <summary>Calls the named method, private ones too, on every MonoBehaviour of this object.</summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -16,12 +17,43 @@ public abstract class GameTest : IDisposable
     internal static void PointSavesAtTempFolder() =>
         Environment.SetEnvironmentVariable(Application.PersistentDataPathVariable, Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId));
 
+    /// <summary>The exceptions the game logged during the test, as Unity's console would show them.</summary>
+    protected readonly List<string> Exceptions = new List<string>();
+
     protected GameTest()
     {
+        Application.logMessageReceived += Record;
         PlayerLoop.Reset();
         if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
         Directory.CreateDirectory(Application.persistentDataPath);
     }
 
-    public virtual void Dispose() => PlayerLoop.Reset();
+    void Record(string condition, string stackTrace, LogType type)
+    {
+        if (type == LogType.Exception) Exceptions.Add(condition);
+    }
+
+    public virtual void Dispose()
+    {
+        Application.logMessageReceived -= Record;
+        PlayerLoop.Reset();
+    }
+
+    /// <summary>Starts the game as the start program does.</summary>
+    protected static Host Boot()
+    {
+        var host = new Host();
+        host.Boot();
+        return host;
+    }
+
+    /// <summary>Writes appConfig.txt's key:value lines, as a game saved before would have left them.</summary>
+    protected static void Config(params string[] lines)
+    {
+        Directory.CreateDirectory(ELVAVAN.Globals.appUserDataPath);
+        File.WriteAllLines(Path.Combine(ELVAVAN.Globals.appConfigPath, ELVAVAN.Globals.appConfigFileName), lines);
+    }
+
+    protected static string ConfigValue(string key) =>
+        TXTReader.GetLineValue(ELVAVAN.Globals.appConfigPath, ELVAVAN.Globals.appConfigFileName, key);
 }
