@@ -101,7 +101,7 @@ public class TranslationGod : MonoBehaviour
         int webCaseResultsDescriptionIndex = 0;
 
         string raw = IOHelper.GetFileString(exported_Case_txt_folder.text, exported_Case_txt_file.text);
-        string[] lines = raw.Split('\n');
+        string[] lines = raw.TrimEnd('\n').Split('\n');
 
         combinedCharacterCount = 0;
         combinedHighlightsSpeakerCount = 0;
@@ -126,8 +126,8 @@ public class TranslationGod : MonoBehaviour
             // Doubling "$$" into "$_$" keeps each empty cell as "_", so column positions survive.
             // The Replace runs twice because a run like "$$$" only has its first pair replaced in
             // one pass. For example, "A$$$B" becomes "A$_$$B" after one pass and "A$_$_$B" after
-            // two. Every row is assumed to hold at least eight cells. A shorter row, such as a
-            // trailing empty line from the split on '\n', throws IndexOutOfRangeException and ends
+            // two. Every row is assumed to hold at least eight cells (the export's last line
+            // break is trimmed above). A shorter row throws IndexOutOfRangeException and ends
             // the coroutine before anything is written.
             string[] cols = line.Replace("$$", "$_$").Replace("$$", "$_$").Split('$');
             Debug.Log("CURRENT LINE:" + line);

@@ -28,6 +28,8 @@ public partial class GameScene
         // Prefabs sit under an inactive holder: they are copied, never run.
         prefabs = Ui("Prefabs", null, false).transform;
         BuildMenu();
+        BuildDesk();
+        BuildDeskPages();
         foreach (var component in wired.ToList())
             AutoWire(component);
     }

@@ -35,13 +35,6 @@ namespace UnityEngine
         public void AddEvent(string stateName, float time, Action<Animator> action) => states[stateName].events.Add((time, action));
     }
 
-    public struct AnimatorStateInfo
-    {
-        internal string stateName;
-        public float normalizedTime { get; internal set; }
-        public float length { get; internal set; }
-        public bool IsName(string name) => stateName == name;
-    }
 
     public class Animator : Behaviour
     {
@@ -114,17 +107,7 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[name] = value;
         public void SetInteger(string name, int value) => parameters[name] = value;
 
-        // Not called by the game: the host reads the parameters back.
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
 
-        /// <summary>Not called by the game: the host reads the playing state with it.</summary>
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            Sync();
-            float length = Current?.length ?? 0f;
-            return new AnimatorStateInfo { stateName = stateName, length = length, normalizedTime = length > 0f ? stateTime / length : 0f };
-        }
 
         static void AdvanceAll()
         {

@@ -171,6 +171,4 @@ namespace UnityEngine
             return copy;
         }
     }
-
-    public enum HideFlags { None = 0 }
 }

@@ -121,8 +121,6 @@ namespace UnityEngine
             set => Array.Resize(ref m_Positions, Math.Max(value, 0));
         }
 
-        public Vector3 GetPosition(int index) => m_Positions[index];
-
         /// <summary>As in Unity, the count does not change: points past it are left out.</summary>
         public void SetPositions(Vector3[] positions) =>
             Array.Copy(positions, m_Positions, Math.Min(positions.Length, m_Positions.Length));

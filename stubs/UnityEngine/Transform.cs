@@ -101,7 +101,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 
         public Vector3 forward => rotation * Vector3.forward;
-        public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 point)
         {
@@ -114,12 +113,6 @@ namespace UnityEngine
             var inParent = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
             var unrotated = Quaternion.Inverse(localRotation) * (inParent - localPosition);
             return new Vector3(unrotated.x / localScale.x, unrotated.y / localScale.y, unrotated.z / localScale.z);
-        }
-
-        public void LookAt(Transform target)
-        {
-            var direction = target.position - position;
-            if (direction.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(direction);
         }
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)

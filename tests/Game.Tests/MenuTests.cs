@@ -19,6 +19,17 @@ public class MenuTests : GameTest
         Assert.Contains("欢迎", host.ShownTexts());
     }
 
+    [Fact]
+    public void TranslationsFillPlaceholdersInOrderAndFallBackToTheEnglishKey()
+    {
+        Boot();
+        TranslationController.selectedLanguage = Language.ch;
+
+        Assert.Equal("客户", TranslationController.instance.GetTranslated("Client"));
+        Assert.Equal("Call Ann about the fee", TranslationController.instance.GetTranslated("Call %personname% about the %topic%", "Ann", "fee"));
+        Assert.Equal("Hi %characterName%", TranslationController.instance.GetTranslated("Hi %characterName%"));
+    }
+
     [Theory]
     [InlineData("lang:tr", Language.tr)]
     [InlineData("lang:xx", Language.ch)]

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -11,6 +13,94 @@ using Xunit;
 /// <summary>The tools: the translation tool's scene and the web request helper.</summary>
 public class ToolsTests : GameTest
 {
+    readonly List<string> logs = new List<string>();
+    readonly Application.LogCallback log;
+
+    public ToolsTests()
+    {
+        log = (message, _, type) => logs.Add(type + ": " + message);
+        Application.logMessageReceived += log;
+    }
+
+    public override void Dispose()
+    {
+        Application.logMessageReceived -= log;
+        base.Dispose();
+    }
+
+    // ---- Translation tool (scene 1) on the shipped case0 ----
+
+    static readonly string ExportPath = Globals.appExportPath;
+
+    static Host OpenTool()
+    {
+        var host = new Host();
+        host.Boot(1);
+        return host;
+    }
+
+    static CaseEntity ShippedCase0() =>
+        JsonUtility.FromJson<CaseEntity>(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "cases", "en", "case0.txt")));
+
+    /// <summary>A translated web sheet: type, key, note, updated, English, Chinese, Japanese, proofread.</summary>
+    static void WebSheet(params string[] rows) =>
+        File.WriteAllText(Path.Combine(ExportPath, "web.txt"), string.Join("\n", new[] { "Type$Key$Note$Updated$English$Chinese$Japanese$Proof" }.Concat(rows)));
+
+    [Fact]
+    public void TheToolExportsCombinesAndImportsATranslatedSheet()
+    {
+        var shipped = ShippedCase0();
+        string krut = shipped.Characters[0].characterName;
+        var variations = JsonUtility.FromJson<ArgumentVariationsEntity>(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "cases", "en", "case0-argument-variations.txt")));
+        string argument = variations.variations[0].uniqueName;
+        var host = OpenTool();
+
+        host.Execute("click Export");
+        var exported = File.ReadAllLines(Path.Combine(ExportPath, "translationExport.txt"));
+        Assert.Contains($"CASE_INFO$CaseName$_$FALSE$_${shipped.CaseName}$_$_", exported);
+
+        WebSheet($"CASE_INFO$CaseName$_$FALSE${shipped.CaseName}$夜市案$夜市$_",
+                 $"CHARACTER_NAME$_$_$FALSE${krut}$克鲁特$_$_",
+                 $"DIALOGUE_FOCUS_VARIATION${argument}$_$FALSE$_$焦点$_$_");
+        host.Execute("type WebFile web.txt");
+        host.Execute("click Combine");
+        host.Execute("wait 10");
+        var combined = File.ReadAllLines(Path.Combine(ExportPath, "Kombine.txt"));
+        Assert.Equal(exported.Length, combined.Length);
+        Assert.Contains($"CASE_INFO$CaseName$_$FALSE$_${shipped.CaseName}$夜市案$夜市", combined);
+        Assert.Contains($"CHARACTER_NAME$_$_$FALSE$_${krut}$克鲁特$_", combined);
+        Assert.Contains($"CASE_INFO$ClientName$_$TRUE$_${shipped.ClientName}$_$_", combined);
+
+        host.Execute("type SheetFile web.txt");
+        host.Execute("click Import");
+        var imported = JsonUtility.FromJson<CaseEntity>(File.ReadAllText(Path.Combine(ExportPath, "TranslationJsonExport.txt")));
+        Assert.Equal("夜市案", imported.CaseName);
+        Assert.Equal(shipped.ClientName, imported.ClientName);
+        Assert.Equal("克鲁特", imported.Characters[0].characterName);
+        Assert.DoesNotContain(imported.Dialogues, d => d.characterName == krut);
+        Assert.Contains(imported.Dialogues, d => d.characterName == "克鲁特");
+        var importedVariations = JsonUtility.FromJson<ArgumentVariationsEntity>(File.ReadAllText(Path.Combine(ExportPath, "TranslationJsonExport-argumentVariations.txt")));
+        Assert.Equal("焦点", importedVariations.variations[0].textVariations[0]);
+        Assert.Equal(variations.variations[0].textVariations[1], importedVariations.variations[0].textVariations[1]);
+        Assert.Contains("CASE_INFO$CaseName$_$FALSE$_$夜市案$_$_", File.ReadAllLines(Path.Combine(ExportPath, "translationExport.txt")));
+    }
+
+    [Fact]
+    public void ASheetRowForACharacterTheCaseLacksStopsTheImportBeforeAnythingIsWritten()
+    {
+        var host = OpenTool();
+        Directory.CreateDirectory(ExportPath);
+        WebSheet("CASE_INFO$CaseName$_$FALSE$The Night Market Crash$夜市案$_$_",
+                 "CHARACTER_NAME$_$_$FALSE$Nobody Here$无人$_$_");
+        host.Execute("type SheetFile web.txt");
+
+        host.Execute("click Import");
+
+        Assert.Contains(logs, l => l.StartsWith("Exception: NullReferenceException"));
+        Assert.False(File.Exists(Path.Combine(ExportPath, "TranslationJsonExport.txt")));
+        Assert.False(File.Exists(Path.Combine(ExportPath, "translationExport.txt")));
+    }
+
     // ---- Web helper, against a server on this machine ----
 
     [Fact]
@@ -40,15 +130,9 @@ public class ToolsTests : GameTest
         var web = new GameObject("Web").AddComponent<WebRequestHelper>();
         int taken = 0;
         web.OnResponseTaken.AddListener(() => taken++);
-        bool deleted = false;
-        Application.LogCallback log = (message, _, _) => deleted |= message == "File:missing.txt deleted successfully.";
-        Application.logMessageReceived += log;
-        try
-        {
-            web.GetRequestFileShort(server.Url + "missing.txt", Application.persistentDataPath, "missing.txt");
-            RunUntil(() => deleted);
-        }
-        finally { Application.logMessageReceived -= log; }
+
+        web.GetRequestFileShort(server.Url + "missing.txt", Application.persistentDataPath, "missing.txt");
+        RunUntil(() => logs.Contains("Log: File:missing.txt deleted successfully."));
 
         Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "missing.txt")));
         Assert.Equal(0, taken);
