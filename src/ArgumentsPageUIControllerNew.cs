@@ -200,7 +200,8 @@ public class ArgumentsPageUIControllerNew : MonoBehaviourWait
             }
             index++;
         }
-        AddToArgumentGroupDetails (currentArgumentGroupIndex);
+        if (currentArgumentGroupIndex != -1)
+            AddToArgumentGroupDetails (currentArgumentGroupIndex);
     }
     /// <summary>
     /// Rebuilds the group list from the found-arguments file and resets every dead-end state to 0.
@@ -916,6 +917,8 @@ public class ArgumentsPageUIControllerNew : MonoBehaviourWait
                 Wait (waitTime, delegate {
                     isStudying = false;
                     isStudyRestricted = false;
+                    if (currentArgumentGroupIndex == -1)
+                        return;
                     if (groupItemDeadEndState [currentArgumentGroupIndex] == 0) {
                         StudyButton.interactable = true;
                         StudyButton.GetComponent<HoverTween> ().original = studyNormalOriginal;

@@ -584,10 +584,32 @@ public class CourtroomController : MonoBehaviourWait
 
     void ScoreIfArgument(DialogueItemEntity line, bool playersSide, Action then)
     {
-        if (CurrentCaseController.IsArgumentItemStatic(line))
-            ScoreSpeech(line, playersSide, -1, null, then);
-        else
+        if (!CurrentCaseController.IsArgumentItemStatic(line))
             then();
+        else if (playersSide)
+            ScoreSpeech(line, true, -1, null, then);
+        else
+            ProsecutorsChoice(line, then);
+    }
+
+    /// <summary>
+    /// The prosecutor backs its argument with one of the skills ProsecutorBehaviour gave it, on as
+    /// many jurors as the skill has charges (HexagonUIController.PlayerSelect's table, from the
+    /// prosecutor's stats), shown as the plaintiff browsing the hexagon.
+    /// </summary>
+    void ProsecutorsChoice(DialogueItemEntity line, Action then)
+    {
+        ProsecutorBehaviour prosecutor = courtroomCalculations.prosecBehaviour;
+        int skill = prosecutor.selectedProsecSkillIndices[UnityEngine.Random.Range(0, prosecutor.selectedProsecSkillIndices.Count)];
+        // Skills 0-3 take their charges from intelligence, charisma, perception and endurance.
+        int charges = skill < 4 ? Mathf.Clamp((prosecutor.statValues[new[] { 0, 2, 1, 3 }[skill]] + 1) / 2, 1, 5) : new[] { 2, 2, 3, 2, 3, 2, 1, 3 }[skill - 4];
+        int[] jurors = Enumerable.Range(0, 12).OrderBy(j => UnityEngine.Random.value).Take(charges).ToArray();
+        HexagonUIController hexagon = courtroomUIController.hexagonUIController;
+        hexagon.PlaintiffDecisionEffect(skill, () =>
+        {
+            hexagon.ResetHexagon();
+            ScoreSpeech(line, false, skill, jurors, then);
+        });
     }
 
     /// <summary>

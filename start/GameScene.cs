@@ -30,6 +30,7 @@ public partial class GameScene
         BuildMenu();
         BuildDesk();
         BuildDeskPages();
+        BuildCourtroom();
         foreach (var component in wired.ToList())
             AutoWire(component);
     }

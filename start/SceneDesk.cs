@@ -52,10 +52,11 @@ public partial class GameScene
         BuildPlug();
         BuildTutorial();
         // The case after the current one, where a finished case's next mail and USB come from.
-        foreach (var component in wired.ToList())
-            foreach (var field in component.GetType().GetFields().Where(f => f.FieldType == typeof(CurrentCaseController) && f.Name.StartsWith("next")))
-                field.SetValue(component, main.nextCase);
+        Registered<PlugController>().nextCaseController = Registered<MailController>().nextCaseController = Registered<CallPageUIController>().nextCaseController
+            = Registered<CaseFilesController>().nextCaseController = Registered<FastForwardTweenController>().nextCaseController = main.nextCase;
     }
+
+    T Registered<T>() where T : Component => (T)controllers[typeof(T)];
 
     Button NavButton(string name, UnityEngine.Events.UnityAction<int> screen, int index)
     {
@@ -174,15 +175,17 @@ public partial class GameScene
         call.gameObject.AddComponent<AudioSource>();
         call.callPanel = phone.CallScreen = Ui("CallView", call.transform, false);
         call.avatar = Ui("Avatar", call.callPanel.transform).AddComponent<Image>();
-        call.characterName = Label("Caller", call.callPanel.transform);
+        call.characterName = Shuffled(Label("Caller", call.callPanel.transform));
         call.statusText = Label("Status", call.callPanel.transform);
         call.leaveButton = Button("HangUp", call.callPanel.transform, call.RedHangUp, "Hang up");
         call.leaveButton.gameObject.AddComponent<HighlighterTween>().autoStart = false;
         call.leaveIncomingButton = Button("Decline", call.callPanel.transform, null, "Decline");
         call.leaveIncomingButton.gameObject.AddComponent<TweenGoTo>().vector3Offset = new Vector3(0, -100, 0);
         call.openIncomingButton = Button("Answer", call.callPanel.transform, call.OpenCall, "Answer");
+        call.leaveIncomingButton.gameObject.SetActive(false);
+        call.openIncomingButton.gameObject.SetActive(false);
         call.courtroomLoadingObject = Ui("CourtroomLoading", osScreen, false);
-        ((FastForwardTweenController)controllers[typeof(FastForwardTweenController)]).CourtroomLoading = call.courtroomLoadingObject;
+        Registered<FastForwardTweenController>().CourtroomLoading = call.courtroomLoadingObject;
         HideAtEnd(Animated(call.courtroomLoadingObject, "Open", "Close"), "Close");
 
         // Lines under the nav buttons.
@@ -215,8 +218,10 @@ public partial class GameScene
 
     void BuildCallPage()
     {
-        var callScreen = navUI.CallScreen.transform;
-        var page = Controller<CallPageUIController>("CallPage", callScreen);
+        // The call page is not on the call screen that the nav bar switches off and on: the chat
+        // lines' typewriters would type again and answer again each time it came back. The first
+        // call shows it, and it stays.
+        var page = Controller<CallPageUIController>("CallPage", osScreen, false);
         var chat = Wire(page.gameObject.AddComponent<ChatUIController>());
         page.userNameText = Label("User", page.transform);
         var history = Ui("ChatHistory", page.transform).AddComponent<ScrollRect>();
@@ -236,10 +241,11 @@ public partial class GameScene
         evidence.fileName = Label("File", evidence.transform);
         chat.EvidencePrefab = evidence.gameObject;
 
-        // An answer: its number, then its text; the host presses it by its number key.
+        // An answer: its number, then its text; the player clicks it (Answer1, Answer2…) or presses its number key.
         var answer = Ui("Answer", prefabs);
         answer.AddComponent<Text>();
         answer.AddComponent<Button>();
+        answer.AddComponent<HostName>().prefix = "Answer";
         answer.AddComponent<HighlighterTween>().autoStart = false;
         Shuffled(Label("Text", answer.transform));
         chat.AnswerPrefab = answer;
@@ -277,7 +283,9 @@ public partial class GameScene
         bubble.writer = Label("Author", bubble.transform);
         bubble.content = Label("Content", bubble.transform);
         Writer(bubble.content, style, false);
+        // The ghost copy keeps the bubble's size while the content is typed; it is not drawn.
         bubble.ghostScript = Shuffled(Label("Ghost", bubble.transform));
+        bubble.ghostScript.enabled = false;
         return bubble.gameObject;
     }
 
@@ -311,14 +319,26 @@ public partial class GameScene
 
     void BuildCaseFiles()
     {
+        // The controller is on the desk from the start (its Start makes the evidence list that the
+        // first open fills); what it shows is on the case files screen. A found evidence that
+        // unlocks another evidence writes it into the call's chat, through a chat UI of its own.
         var screen = navUI.CaseFilesScreen.transform;
-        var files = Controller<CaseFilesController>("CaseFiles", screen);
-        files.CaseBrief = Shuffled(Label("CaseBrief", files.transform));
-        files.RemainingTimeTitle = Label("RemainingTimeTitle", files.transform, "Remaining time");
-        files.RemainingTime = Label("RemainingTime", files.transform);
+        var files = Controller<CaseFilesController>("CaseFiles", osScreen);
+        var page = Registered<CallPageUIController>();
+        var chat = files.gameObject.AddComponent<ChatUIController>();
+        chat.ChatParentTransform = page.GetComponent<ChatUIController>().ChatParentTransform;
+        chat.EvidencePrefab = page.GetComponent<ChatUIController>().EvidencePrefab;
+        Wire(chat);
+        files.CaseTitle = Label("CaseTitle", screen);
+        files.ClientName = Label("ClientName", screen);
+        files.ClientImage = Ui("ClientImage", screen).AddComponent<Image>();
+        files.CaseBrief = Shuffled(Label("CaseBrief", screen));
+        files.ClientMessage = Label("ClientMessage", screen);
+        files.RemainingTimeTitle = Label("RemainingTimeTitle", screen, "Remaining time");
+        files.RemainingTime = Label("RemainingTime", screen);
         files.RemainingTimeTitle.gameObject.AddComponent<HighlighterTween>().autoStart = false;
         files.RemainingTime.gameObject.AddComponent<HighlighterTween>().autoStart = false;
-        files.fileContentParent = Ui("Files", files.transform).transform;
+        files.fileContentParent = Ui("Files", screen).transform;
         var file = Ui("File", prefabs);
         file.AddComponent<Image>();
         file.AddComponent<Button>();
@@ -329,7 +349,7 @@ public partial class GameScene
         files.filePrefab = file;
 
         // The evidence viewer opens and closes with the case files' clips.
-        var viewer = Ui("Evidence", files.transform, false).transform;
+        var viewer = Ui("Evidence", screen, false).transform;
         files.EvidenceTitle = Label("EvidenceTitle", viewer);
         files.EvidenceDescription = Label("EvidenceDescription", viewer);
         files.EvidenceImage = Ui("EvidenceImage", viewer).AddComponent<Image>();
@@ -343,7 +363,7 @@ public partial class GameScene
         // The skip (fast-forward) menu: until the tutorial's step 44 a blocker covers it.
         files.SkipMenu = Ui("SkipMenu", osScreen, false);
         HideAtEnd(Animated(files.SkipMenu, "Open", "Close"), "Close");
-        files.SkipButton = Button("Skip", files.transform, null, "Skip time");
+        files.SkipButton = Button("Skip", screen, null, "Skip time");
         UnityEventTools.AddBoolPersistentListener(files.SkipButton.onClick, files.SkipMenu.SetActive, true);
         var blocker = Add<TutorialBlocker>("TutorialBlocker", files.SkipMenu.transform);
         blocker.blocker = Label("Blocker", files.SkipMenu.transform, "Not yet: finish the tutorial first.").gameObject;
@@ -351,7 +371,7 @@ public partial class GameScene
         UnityEventTools.AddPersistentListener(files.SkipMenu.AddComponent<OnEnableAction>().OnEnabled, blocker.Block);
         var close = Button("CloseSkipMenu", files.SkipMenu.transform, files.CloseSkipMenu, "Close");
         UnityEventTools.AddPersistentListener(close.onClick, blocker.UnBlock);
-        var phone = (PhoneUIController)controllers[typeof(PhoneUIController)];
+        var phone = Registered<PhoneUIController>();
         phone.skipMenu = files.SkipMenu;
         phone.skipMenuCloseButton = close;
 
@@ -431,7 +451,7 @@ public partial class GameScene
         tutorial.CaseButton = navUI.CaseFileButton;
         tutorial.ProfileButton = navUI.ProfileButton;
         tutorial.ArgumentsButton = navUI.ArgumentsButton;
-        tutorial.USBHighlighter = ((PlugController)controllers[typeof(PlugController)]).usbHighlighter;
+        tutorial.USBHighlighter = Registered<PlugController>().usbHighlighter;
         tutorial.callScreenBlocker = Ui("CallScreenBlocker", navUI.CallScreen.transform, false);
         tutorial.TutorialPanel = Label("TutorialDone", osScreen, "Tutorial complete: the desk is yours.").gameObject;
         tutorial.analysisTargeter = Ui("AnalysisTargeter", osScreen, false);
@@ -443,8 +463,8 @@ public partial class GameScene
 
 /// <summary>
 /// The host clicks buttons by name, and a copied prefab keeps one name for every copy: this names
-/// a copy as the player sees it, by its first text ("Call " + the contact's name) or, without a
-/// text, by its place in the list ("Note1", "Note2"…).
+/// a copy as the player sees it, after the text in its children ("Call " + the contact's name) or,
+/// when its text is its own (typed, or a number), by its place in the list ("Note1", "Answer2").
 /// </summary>
 public class HostName : MonoBehaviour
 {

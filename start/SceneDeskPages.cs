@@ -76,7 +76,7 @@ public partial class GameScene
             card.descriptionText = Tmp("Description", card.transform);
             card.highlighter2 = Ui("Highlight", card.transform, false).AddComponent<Image>();
             // Only a tutorial step lets the player close a card; the others leave by themselves.
-            card.closeButton = Button("CloseNotification", card.transform, card.MoveRight, "x");
+            card.closeButton = Button("CloseNotification", card.transform, card.MoveRight);
             card.closeButton.interactable = false;
             card.CountDownTime = 6f;
             // The oldest card leaves first: the ones after it move up one place.
@@ -97,12 +97,13 @@ public partial class GameScene
         page.studyHoverOriginal = Color.white;
         page.studyHoverExtra = new Color(0.2f, 1f, 0.4f);
 
-        // The group and argument lines; their shufflers start off and run when a line changes.
+        // The group and argument lines; an argument's shuffle plays when its text changes.
         var group = Ui("ArgumentGroupItem", prefabs);
         group.AddComponent<Text>();
         group.AddComponent<Button>();
         group.AddComponent<ArgumentGroupItemEvents>();
         group.AddComponent<HighlighterTween>().autoStart = false;
+        group.AddComponent<HostName>().prefix = "ArgumentGroup";
         page.ArgumentGroupItem = group;
         var item = Ui("ArgumentItem", prefabs);
         var itemText = item.AddComponent<Text>();
@@ -112,14 +113,15 @@ public partial class GameScene
         var itemHover = item.AddComponent<HoverTween>();
         itemHover.effectedText = itemText;
         itemHover.hoverEnabled = true;
-        Shuffler(itemText);
+        Shuffled(itemText);
+        item.AddComponent<HostName>().prefix = "Argument";
         page.ArgumentItem = item;
 
         // Child 1 of the study button is its label, as of each variation button; child 2 is the icon.
         page.StudyButton = Button("Study", page.transform);
         Ui("Frame", page.StudyButton.transform);
         var studyLabel = Label("Label", page.StudyButton.transform, "STUDY");
-        Shuffler(studyLabel);
+        Shuffled(studyLabel);
         var studyHover = page.StudyButton.gameObject.AddComponent<HoverTween>();
         studyHover.effectedImages = page.StudyButton.GetComponent<Image>();
         studyHover.hoverEnabled = true;
@@ -190,6 +192,7 @@ public partial class GameScene
         disk.gameObject.AddComponent<ZoomDiskOnHover>();
         disk.diskColorOptions = new[] { Color.red, new Color(1f, 0.5f, 0f), new Color(1f, 0.92f, 0.02f), Color.green, new Color(0f, 1f, 1f), new Color(0f, 0f, 1f), new Color(1f, 0f, 1f), new Color(0.5f, 0.5f, 0.5f) };
         disk.panel = Ui("Details", disk.transform, false);
+        disk.onDragParent = deck.onDragParent;
         var drag = disk.gameObject.AddComponent<DraggableHelper>();
         drag.myCanvas = deckCanvas;
         drag.dropToOrigin = true;
@@ -205,6 +208,7 @@ public partial class GameScene
         zoomed.StudyButtonText = Tmp("StudyText", Ui("StudyPrompt", zoomed.transform).transform);
         var study = zoomed.gameObject.AddComponent<StudyController>();
         wired.Add(study);
+        controllers[typeof(StudyController)] = study;
         study.argumentsPageUIController = page;
         study.fillImage = zoomed.fillImage;
         study.studyButton = zoomed.StudyButtonText.transform.parent.gameObject;
@@ -241,7 +245,7 @@ public partial class GameScene
             var description = Ui(names[s] + "Description", row.transform, false);
             statDescriptions[s] = (RectTransform)description.transform;
             bar.DescriptionText = Label("Text", description.transform);
-            Shuffler(bar.DescriptionText);
+            Shuffled(bar.DescriptionText);
             bar.descriptions = new[] { names[s] + ": raise it to learn its abilities." }
                 .Concat(abilities[s].Select(a => a + ": a " + names[s].ToLowerInvariant() + " ability.")).ToArray();
             bar.descriptionsCH = bar.descriptionsTR = bar.descriptionsJP = bar.descriptions;
@@ -252,7 +256,6 @@ public partial class GameScene
             for (int a = 0; a < 3; a++)
             {
                 var button = bar.AbilityButton[a] = Button(abilities[s][a].Replace(" ", ""), bar.transform);
-                UnityEventTools.AddIntPersistentListener(button.onClick, bar.ButtonHover, a);
                 bar.buttonFrame[a] = button.GetComponent<Image>();
                 bar.buttonImage[a] = Ui("Icon", button.transform).AddComponent<Image>();
                 bar.buttonImage[a].sprite = Sprites(1)[0];
@@ -295,9 +298,15 @@ public partial class GameScene
         results.EnduranceRect = statRows[3]; results.EnduranceBarRect = statBarRects[3]; results.EnduranceDescriptionRect = statDescriptions[3];
         var page = results.caseResultsPageUIController;
         if (page == null) return;
-        if (page.AbilitiesCanvasObj == null) page.AbilitiesCanvasObj = abilitiesPage;
+        if (page.AbilitiesCanvasObj == null)
+        {
+            page.AbilitiesCanvasObj = abilitiesPage;
+            abilitiesPage.transform.SetParent(page.transform, false);
+        }
         foreach (var row in statRows) row.SetParent(page.AbilitiesCanvasObj.transform, false);
         abilitiesPage = page.AbilitiesCanvasObj;
+        if (controllers.TryGetValue(typeof(ContactsLevelUpUIController), out var levelUp))
+            ((ContactsLevelUpUIController)levelUp).AbilityTree = abilitiesPage;
     }
 
     ContactsLevelUpUIController BuildLevelUp()
@@ -333,8 +342,8 @@ public partial class GameScene
         levelUp.ContactImg = Ui("ContactImage", story.transform).AddComponent<Image>();
         levelUp.ContactName = Label("ContactName", story.transform);
         levelUp.ContactTitle = Label("ContactTitle", story.transform);
-        Shuffler(levelUp.ContactName);
-        Shuffler(levelUp.ContactTitle);
+        Shuffled(levelUp.ContactName);
+        Shuffled(levelUp.ContactTitle);
         levelUp.NewStoryText = Label("NewStory", story.transform);
         levelUp.NewStoryText.gameObject.AddComponent<TypeWriterClassic>();
         Button("EndCase", story.transform, levelUp.EndCaseButton, "End case");
@@ -362,6 +371,8 @@ public partial class GameScene
         levelUp.EliteContacts = Sprites(5);
         levelUp.UnderworldContacts = Sprites(5);
 
+        if (controllers.TryGetValue(typeof(CallPanelUIController), out var call))
+            levelUp.CourtroomLoadingObj = ((CallPanelUIController)call).courtroomLoadingObject;
         if (controllers.TryGetValue(typeof(CaseResultPageUIController), out var results))
         {
             levelUp.CaseResultsObj = results.gameObject;
@@ -374,8 +385,13 @@ public partial class GameScene
     {
         var profile = Controller<ProfilePageController>("ProfilePage", screen);
         profile.CharacterName = Label("CharacterName", profile.transform);
+        // Each stat: its icon (the tutorial's stats tour highlights them), its name and its value.
+        var icons = new Image[4];
+        int stat = 0;
         Text Stat(string name, out Text value)
         {
+            icons[stat] = Ui(name + "Icon", profile.transform).AddComponent<Image>();
+            icons[stat++].gameObject.AddComponent<HighlighterTween>().autoStart = false;
             value = Label(name + "Value", profile.transform);
             Label("Shadow", value.transform);
             return Label(name, profile.transform, name);
@@ -384,6 +400,7 @@ public partial class GameScene
         profile.Charisma = Stat("Charisma", out profile.CharismaVal);
         profile.Perception = Stat("Perception", out profile.PerceptionVal);
         profile.Endurance = Stat("Endurance", out profile.EnduranceVal);
+        tutorial.ProfileStatImages = icons;
         profile.Academics = Label("Academics", profile.transform, "Academics");
         profile.Bureaucrats = Label("Bureaucrats", profile.transform, "Bureaucrats");
         profile.Elites = Label("Elites", profile.transform, "Elites");
@@ -398,7 +415,7 @@ public partial class GameScene
         // Both prefabs: a name (child 0) and a picture (child 1).
         var portrait = Ui("ContactPortrait", prefabs);
         Label("Name", portrait.transform);
-        Ui("Picture", portrait.transform).AddComponent<Image>();
+        Ui("Picture", portrait.transform).AddComponent<Image>().gameObject.AddComponent<HighlighterTween>().autoStart = false;
         profile.ContactPortraitPrefab = portrait;
         var ability = Ui("AbilityItem", prefabs);
         Label("Name", ability.transform);
@@ -416,15 +433,6 @@ public partial class GameScene
         hover.effectedImages = Ui("Icon", button.transform).AddComponent<Image>();
         hover.hoverEnabled = true;
         return button;
-    }
-
-    /// <summary>The letter shuffle that plays when the game changes the text; it waits, off, until then.</summary>
-    static void Shuffler(Text text)
-    {
-        var shuffler = text.gameObject.AddComponent<TextShuffler>();
-        shuffler.exampleText = text;
-        shuffler.speed = 0.01f;
-        shuffler.enabled = false;
     }
 
     static TMP_Text Tmp(string name, Transform parent) => Ui(name, parent).AddComponent<TextMeshProUGUI>();

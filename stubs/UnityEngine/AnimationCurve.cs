@@ -29,9 +29,6 @@ namespace UnityEngine
         private readonly List<Keyframe> m_Keys = new List<Keyframe>();
 
         public AnimationCurve() : this(new Keyframe[0]) { }
-        /// <summary>As in Unity, an empty curve; the serializer fills an unset curve field with one.</summary>
-        public AnimationCurve() { }
-
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
         public Keyframe[] keys
