@@ -92,4 +92,64 @@ public class MenuTests : GameTest
         Assert.False(firstMain);
         Assert.NotNull(Object.FindObjectOfType<MainController>());
     }
+
+    [Fact]
+    public void ANewGameInstallsTheCharacterOpensTheDesktopAndStartsTheClock()
+    {
+        var host = Boot();
+
+        foreach (var command in new[] { "wait 4", "click NewGame", "click Portrait2", "click Next", "type CharacterName Ada Stone",
+            "click Orator", "click Next", "click Academics", "click Next", "click Install", "wait 2" })
+            host.Execute(command);
+
+        Assert.Equal("Ada Stone", TXTReader.GetLineValue(Globals.appUserDataPath, Globals.characterSheetFileName, "charactername"));
+        Assert.Equal("5", TXTReader.GetLineValue(Globals.appUserDataPath, Globals.characterSheetFileName, "charisma"));
+        Assert.Equal("1", TXTReader.GetLineValue(Globals.appUserDataPath, Globals.characterSheetFileName, "academics"));
+        Assert.Equal("2", TXTReader.GetLineValue(Globals.appUserDataPath, Globals.characterSheetFileName, "characterImage"));
+        var main = Object.FindObjectOfType<MainController>();
+        Assert.True(main.OSScreen.activeInHierarchy);
+        Assert.True(main.GetComponent<TimeManagement>().enabled);
+    }
+
+    [Fact]
+    public void TheClockCountsDownToTheCaseDateAndIsSavedForAContinuedGame()
+    {
+        var host = Boot();
+        foreach (var command in new[] { "wait 4", "click NewGame", "click Portrait0", "type CharacterName Ada Stone", "click Detective", "click Elites", "click Install", "wait 2" })
+            host.Execute(command);
+        var main = Object.FindObjectOfType<MainController>();
+        Assert.Equal("1 day 0 hour 8 minutes", main.currentCase.GetRemainingTime());
+
+        main.GetComponent<TimeManagement>().AddMinutes(90);
+
+        Assert.Equal("0 day 22 hours 38 minutes", main.currentCase.GetRemainingTime());
+        main.GetComponent<TimeManagement>().enabled = false;
+        main.GetComponent<TimeManagement>().enabled = true;
+        Assert.Equal(new System.DateTime(2279, 3, 13, 10, 22, 0), main.GetComponent<TimeManagement>().CurrentDate);
+    }
+
+    [Fact]
+    public void ThePauseMenuStopsTimeAndQuitsToTheMenuOrTheProgram()
+    {
+        var host = Boot();
+        foreach (var command in new[] { "wait 4", "click NewGame", "click Portrait0", "type CharacterName Ada Stone", "click Detective", "click Elites", "click Install", "wait 2" })
+            host.Execute(command);
+        var main = Object.FindObjectOfType<MainController>();
+
+        host.Execute("click MenuButton");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(main.menu.activeSelf);
+        host.Execute("click Continue");
+        host.Execute("wait 1");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(main.menu.activeSelf);
+
+        host.Execute("click MenuButton");
+        host.Execute("click QuitToMenu");
+        Assert.False(main);
+        Assert.False(Object.FindObjectOfType<MainController>().gameStarted);
+
+        host.Execute("click Quit");
+        Assert.True(host.QuitRequested);
+    }
 }
