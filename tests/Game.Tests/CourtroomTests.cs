@@ -15,13 +15,6 @@ public class CourtroomTests : GameTest
     CourtroomController court;
     readonly HashSet<string> said = new HashSet<string>();
 
-    /// <summary>The judge's call freezes the desk's dragging, a static that outlives the test.</summary>
-    public override void Dispose()
-    {
-        DraggableHelper.draggablesFrozen = false;
-        base.Dispose();
-    }
-
     [Fact]
     public void ATrialFromTheJudgesCallToTheVerdictSavesTheResultAndTheEndOfTheCase()
     {

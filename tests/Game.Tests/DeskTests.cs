@@ -12,13 +12,6 @@ public class DeskTests : GameTest
 {
     static readonly string Cases = Globals.takenCasesDirectory;
 
-    public DeskTests()
-    {
-        // Static across scenes, as in Unity: a new run of the game starts with them unset.
-        DraggableHelper.draggablesFrozen = false;
-        PlugController.isPlugged = false;
-    }
-
     /// <summary>A game saved after the tutorial with case0 started, continued from the title menu.</summary>
     static Host Continue(params string[] config)
     {

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
@@ -20,10 +22,19 @@ public abstract class GameTest : IDisposable
     /// <summary>The exceptions the game logged during the test, as Unity's console would show them.</summary>
     protected readonly List<string> Exceptions = new List<string>();
 
+    /// <summary>The game's static fields as a new run of the program starts with them.</summary>
+    static readonly List<(FieldInfo field, object value)> freshStatics = typeof(MainController).Assembly.GetTypes()
+        .Where(t => !t.IsGenericTypeDefinition)
+        .Select(t => { RuntimeHelpers.RunClassConstructor(t.TypeHandle); return t; })
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly)
+        .Select(f => (f, f.GetValue(null))).ToList();
+
     protected GameTest()
     {
         Application.logMessageReceived += Record;
         PlayerLoop.Reset();
+        foreach (var (field, value) in freshStatics) field.SetValue(null, value);
         if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
         Directory.CreateDirectory(Application.persistentDataPath);
     }
