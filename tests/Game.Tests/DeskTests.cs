@@ -124,6 +124,21 @@ public class DeskTests : GameTest
         Assert.Empty(Exceptions);
     }
 
+    [Fact]
+    public void TheNavShowsOneScreenAtATimeByItsIndex()
+    {
+        var host = Continue();
+        var nav = Scene<NavUIController>();
+
+        Run(host, "click PlugUSB", "wait 2", "click CaseFiles", "wait 1");
+        Assert.Equal(3, (int)nav.activeScreen);
+        Assert.Equal(new[] { false, false, true, false, false }, new[] { nav.CallScreen, nav.MailScreen, nav.CaseFilesScreen, nav.ProfileScreen, nav.ArgumentsScreen }.Select(s => s.activeSelf));
+
+        Run(host, "click Mail", "wait 1");
+        Assert.Equal(ActiveScreenType.Mail, nav.activeScreen);
+        Assert.Equal(new[] { false, true, false, false, false }, new[] { nav.CallScreen, nav.MailScreen, nav.CaseFilesScreen, nav.ProfileScreen, nav.ArgumentsScreen }.Select(s => s.activeSelf));
+    }
+
     // ---- 8. Mail ----
 
     [Fact]
