@@ -27,9 +27,11 @@ public partial class GameScene
             sounds.FemaleNeutral = sounds.RoboAffirmative = sounds.RoboNegative = sounds.RoboNeutr = sounds.establishedConnection = sounds.juryMumblings = clip;
         sounds.gender = new int[12];
         Controller<TurnHelper>("TurnHelper", canvas);
-        Controller<ProsecutorBehaviour>("Prosecutor", canvas);
+        Controller<ProsecutorBehaviour>("Prosecutor", canvas).gameObject.AddComponent<PlaintiffDecisionMaker>();
         var tooltips = Controller<TooltipSystemSYVEZA>("SkillTooltips", canvas);
         tooltips.tooltip = Add<TooltipSYVEZA>("Tooltip", tooltips.transform, false);
+        var juryTooltips = Controller<TooltipSystemSYVEZA2>("JuryTooltips", canvas);
+        juryTooltips.tooltip = Add<TooltipSYVEZA2>("Tooltip", juryTooltips.transform, false);
 
         // The hub: inactive until the judge's call. Its chat holds the player's answers and arguments.
         var court = Controller<CourtroomController>("Courtroom", canvas, false);
@@ -55,6 +57,9 @@ public partial class GameScene
         objections.ObjectionsList = new[] { "Hearsay", "Leading Question", "Speculation", "Relevance", "Argumentative", "Badgering the Witness", "Asked and Answered" };
         tweens.controlPanelOpeningSeq1Duration = tweens.controlPanelOpeningSeq2Duration = tweens.characterFrameOpeningDuration = 0.25f;
         tweens.credibilityBarFillDuration = tweens.scrollRectMoveDuration = tweens.GraphRiseDuration = 0.25f;
+        // The panels' visibility as a trial starts, which DefState restores.
+        foreach (var panel in new Transform[] { ui.DialoguesRect, ui.infoBox, ui.stenographer, ui.actionBar, tweens.agreementPanel, tweens.juryPanel })
+            panel.gameObject.AddComponent<CourtroomObjStates>().objDefState = panel.gameObject.activeSelf;
 
         BuildCaseResults();
 
@@ -222,6 +227,7 @@ public partial class GameScene
         {
             var frame = Add<JuryFloat>("JurorFrame" + i, parent.transform);
             frame.index = i;
+            Wire(frame.gameObject.AddComponent<TooltipTriggerSYVEZA2>()).yMultiplier = 1f;
             var juror = Add<JuryColorController>("Juror" + i, frame.transform);
             juror.juryIndex = i;
             var select = juror.gameObject.AddComponent<Button>();
@@ -269,6 +275,7 @@ public partial class GameScene
     {
         ui.actionBar = (RectTransform)Ui("ActionBar", court, false).transform;
         ui.ActionBarParent = Ui("ActionButtons", ui.actionBar).transform;
+        ui.actionBar.gameObject.AddComponent<UITweenController>().rect = ui.actionBar;
         // The host clicks an action bar button by its label.
         var plain = Button("ActionBarButton", prefabs, null, "");
         plain.gameObject.AddComponent<ArgumentGroupItemEvents>();
@@ -299,6 +306,7 @@ public partial class GameScene
     {
         hexagon.Selectables = new Image[12];
         hexagon.SelectablesContent = new Image[12];
+        hexagon.SkillCooldowns = Enumerable.Repeat(3, 12).ToArray();
         for (int i = 0; i < 12; i++)
         {
             var slot = Button(CourtSkillNames[i], hexagon.transform, hexagon.PlayerSelect, i);
@@ -308,10 +316,15 @@ public partial class GameScene
             var icon = Ui("Icon", slot.transform).transform;
             Ui("Back", icon);
             hexagon.SelectablesContent[i] = Ui("Content", icon).AddComponent<Image>();
+            // Its tooltip: the skill and its cooldown, with the turns left while it cools down.
+            var tooltip = slot.gameObject.AddComponent<TooltipTriggerSYVEZA>();
+            tooltip.skillIndex = i;
+            tooltip.header = CourtSkillNames[i];
+            tooltip.cooldown = hexagon.SkillCooldowns[i];
+            tooltip.xMultiplier = tooltip.yMultiplier = 1f;
         }
         hexagon.GreyedStats = CourtSprites(12);
         hexagon.ColoredStats = CourtSprites(12);
-        hexagon.SkillCooldowns = Enumerable.Repeat(3, 12).ToArray();
         hexagon.CurrentCooldowns = new int[12];
         hexagon.SkillCooldownMasks = CourtImages("Cooldown", hexagon.transform, 12);
         hexagon.authorityHexagon = CourtImages("Authority", hexagon.transform, 2);

@@ -3,6 +3,7 @@
 // notepad, the inbox, the case files, the case USBs and their slot, the tutorial, the two case
 // controllers and the sound, shuffle and fast-forward helpers the desk calls statically.
 using System.Linq;
+using System.Reflection;
 using ELVAVAN;
 using TMPro;
 using UnityEditor.Events;
@@ -25,6 +26,23 @@ public partial class GameScene
         main.currentCase = Controller<CurrentCaseController>("CurrentCase", canvas);
         main.nextCase = Add<CurrentCaseController>("NextCase", canvas);
         BuildSounds();
+        // The desk's fast-forward icons are handed to the controller when the desktop opens.
+        var icons = os.AddComponent<FFIconSetter>();
+        icons.ff1 = Registered<FastForwardTweenController>().FF1;
+        icons.ff2 = Registered<FastForwardTweenController>().FF2;
+
+        // The main camera the canvas is drawn through, copied into a texture each frame; the
+        // pointer's two tooltips (TooltipOnHover's) follow the pointer through it.
+        var camera = new GameObject("Main Camera").AddComponent<Camera>();
+        camera.gameObject.tag = "MainCamera";
+        camera.gameObject.AddComponent<CopyToTexture>().mainCamera = camera;
+        camera.gameObject.AddComponent<RenderToTexture>();
+        foreach (var tooltip in new Component[] { Ui("Tooltip", canvas).AddComponent<Tooltip>(), Ui("TooltipLeft", canvas).AddComponent<TooltipLeft>() })
+        {
+            var panel = Ui("Panel", tooltip.transform);
+            Serialized(tooltip, "panel", panel);
+            Serialized(tooltip, "text", Tmp("Text", panel.transform));
+        }
 
         navUI = Controller<NavUIController>("Nav", osScreen);
         navUI.CallScreen = Ui("CallScreen", osScreen, false);
@@ -46,6 +64,10 @@ public partial class GameScene
         navUI.callButtonToggle.anim = Animate(navUI.CallScreen, "Open", "Close");
 
         BuildPhone();
+        // The screen and the phone, for the render masks that show them on the desk's objects.
+        var raw = Add<RawCanvasController>("RawCanvas", canvas);
+        raw.ScreenTransform = osScreen;
+        raw.PhoneTransform = Registered<PhoneUIController>().transform;
         BuildCallPage();
         BuildMail();
         BuildCaseFiles();
@@ -98,6 +120,12 @@ public partial class GameScene
         tweener.StudyVolumeScreen = Volume("StudyScreen");
         tweener.StudyGlobalVignette = Volume("StudyVignette", typeof(DepthOfField), typeof(ChromaticAberration), typeof(RLProUltimateVignette));
         tweener.StudySlidesObj = Ui("StudySlides", canvas, false);
+        // The study's slides change picture now and then.
+        var slides = tweener.StudySlidesObj.AddComponent<SpriteSlideShow>();
+        slides.targetImage = tweener.StudySlidesObj.AddComponent<Image>();
+        slides.sprites = Sprites(4);
+        slides.ChangeMinTime = 0.5f;
+        slides.ChangeMaxTime = 1.5f;
         var forward = Controller<FastForwardTweenController>("FastForward", canvas);
         forward.maxSpeed = 3.5f;
         forward.maxSpeedReachTime = 1f;
@@ -106,6 +134,10 @@ public partial class GameScene
         forward.FF1 = Ui("FF1", icons, false).AddComponent<Image>();
         forward.FF2 = Ui("FF2", icons, false).AddComponent<Image>();
     }
+
+    /// <summary>A private [SerializeField] field, set as the inspector saved it.</summary>
+    static void Serialized(Component component, string field, object value) =>
+        component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
 
     T Wire<T>(T component) where T : Component
     {
@@ -179,6 +211,7 @@ public partial class GameScene
         call.statusText = Label("Status", call.callPanel.transform);
         call.leaveButton = Button("HangUp", call.callPanel.transform, call.RedHangUp, "Hang up");
         call.leaveButton.gameObject.AddComponent<HighlighterTween>().autoStart = false;
+        call.callPanel.AddComponent<ActionBarUIController>().LeaveCallButton = call.leaveButton;
         call.leaveIncomingButton = Button("Decline", call.callPanel.transform, null, "Decline");
         call.leaveIncomingButton.gameObject.AddComponent<TweenGoTo>().vector3Offset = new Vector3(0, -100, 0);
         call.openIncomingButton = Button("Answer", call.callPanel.transform, call.OpenCall, "Answer");
@@ -232,13 +265,14 @@ public partial class GameScene
         chat.ChatParentTransform = history.content;
         page.AnswerParent = chat.AnswerParentTransform = Ui("Answers", page.transform).transform;
 
-        chat.ClientDialoguePrefabSingleLine = Bubble("ClientLine", TypeWriterSoundStyle.Client);
-        chat.ClientDialoguePrefabMultiline = Bubble("ClientLines", TypeWriterSoundStyle.Client);
-        chat.AttorneyDialoguePrefabSingleLine = Bubble("AttorneyLine", TypeWriterSoundStyle.Attorney);
-        chat.AttorneyDialoguePrefabMultiline = Bubble("AttorneyLines", TypeWriterSoundStyle.Attorney);
-        chat.NarrativeDialoguePrefab = chat.Narrative2DialoguePrefab = chat.Narrative3DialoguePrefab = chat.Narrative4DialoguePrefab = Bubble("Narrative", TypeWriterSoundStyle.Other);
+        chat.ClientDialoguePrefabSingleLine = Bubble("ClientLine", TypeWriterSoundStyle.Client, EContainerType.Left);
+        chat.ClientDialoguePrefabMultiline = Bubble("ClientLines", TypeWriterSoundStyle.Client, EContainerType.Left);
+        chat.AttorneyDialoguePrefabSingleLine = Bubble("AttorneyLine", TypeWriterSoundStyle.Attorney, EContainerType.Right);
+        chat.AttorneyDialoguePrefabMultiline = Bubble("AttorneyLines", TypeWriterSoundStyle.Attorney, EContainerType.Right);
+        chat.NarrativeDialoguePrefab = chat.Narrative2DialoguePrefab = chat.Narrative3DialoguePrefab = chat.Narrative4DialoguePrefab = Bubble("Narrative", TypeWriterSoundStyle.Other, EContainerType.Narrative);
         var evidence = Ui("EvidenceLine", prefabs).AddComponent<EvidenceChatItemUIController>();
         evidence.fileName = Label("File", evidence.transform);
+        evidence.gameObject.AddComponent<ScrollingButton>();
         chat.EvidencePrefab = evidence.gameObject;
 
         // An answer: its number, then its text; the player clicks it (Answer1, Answer2…) or presses its number key.
@@ -256,6 +290,7 @@ public partial class GameScene
         topic.AddComponent<TextMeshProUGUI>();
         topic.AddComponent<Button>();
         topic.AddComponent<TextSizer>();
+        topic.AddComponent<SpriteToolTipShower>();
         topic.AddComponent<HostName>().prefix = "Topic";
         navPanel.prefab169 = navPanel.prefab1610 = topic;
 
@@ -277,7 +312,7 @@ public partial class GameScene
     }
 
     /// <summary>A chat bubble: author, the typed content, and its ghost copy that the shuffle effect scrambles.</summary>
-    GameObject Bubble(string name, TypeWriterSoundStyle style)
+    GameObject Bubble(string name, TypeWriterSoundStyle style, EContainerType container)
     {
         var bubble = Ui(name, prefabs).AddComponent<ChatBubbleUIController>();
         bubble.writer = Label("Author", bubble.transform);
@@ -286,6 +321,13 @@ public partial class GameScene
         // The ghost copy keeps the bubble's size while the content is typed; it is not drawn.
         bubble.ghostScript = Shuffled(Label("Ghost", bubble.transform));
         bubble.ghostScript.enabled = false;
+        // Its sizer takes the width of the screen's aspect ratio, and the bubble takes the sizer's size.
+        var sizer = Tmp("Sizer", bubble.transform).gameObject.AddComponent<TextSizer>();
+        var ratio = bubble.gameObject.AddComponent<ContainerAspectRatioSettings>();
+        ratio.contType = container;
+        ratio.txtSizer = sizer;
+        var resizer = sizer.gameObject.AddComponent<ParentResizer>();
+        resizer.width = resizer.height = resizer.resizeOnInstantiate = true;
         return bubble.gameObject;
     }
 
@@ -362,7 +404,8 @@ public partial class GameScene
 
         // The skip (fast-forward) menu: until the tutorial's step 44 a blocker covers it.
         files.SkipMenu = Ui("SkipMenu", osScreen, false);
-        HideAtEnd(Animated(files.SkipMenu, "Open", "Close"), "Close");
+        var disabler = files.SkipMenu.AddComponent<AnimationDisabler>();
+        Animated(files.SkipMenu, "Open", "Close").GetComponent<Animator>().runtimeAnimatorController.AddEvent("Close", 0.5f, a => disabler.Close());
         files.SkipButton = Button("Skip", screen, null, "Skip time");
         UnityEventTools.AddBoolPersistentListener(files.SkipButton.onClick, files.SkipMenu.SetActive, true);
         var blocker = Add<TutorialBlocker>("TutorialBlocker", files.SkipMenu.transform);
@@ -422,6 +465,16 @@ public partial class GameScene
         plug.loadingPC = Ui("LoadingPC", osScreen, false);
         plug.loadingPhone = Ui("LoadingPhone", osScreen, false);
         Animated(plug.loadingPhone, "Load");
+        // The OS's loading screens: the PC counts to 100 %, waking the phone at 10 %, then opens
+        // the nav; the phone's load ends in its assistant. Nothing in the scene starts them.
+        var loading = plug.loadingPC.AddComponent<AttorneyLoadingText>();
+        Serialized(loading, "LoadingText", Label("LoadingText", plug.loadingPC.transform, "Loading "));
+        Serialized(loading, "anim", Animate(plug.loadingPC, "Open", "Close"));
+        Serialized(loading, "phone", plug.loadingPhone);
+        loading.navigation = navUI.mainNav;
+        loading.phoneUIController = Registered<PhoneUIController>();
+        plug.loadingPC.GetComponent<Animator>().runtimeAnimatorController.AddEvent("Close", 0.5f, a => loading.OpenNav());
+        Serialized(plug.loadingPhone.AddComponent<AnimationHook>(), "anim", loading.phoneUIController.Nectar.GetComponent<Animator>());
 
         // The player's drag of a stick onto the slot and back off it: the drop the drag ends in.
         Button("PlugUSB", osScreen, null, "Plug USB").onClick.AddListener(() =>
@@ -458,6 +511,14 @@ public partial class GameScene
         tutorial.closeMoralsTargeter = Ui("CloseMoralsTargeter", osScreen, false);
         tutorial.closeEvidenceTargeter = Ui("CloseEvidenceTargeter", osScreen, false);
         tutorial.TutorialPanel.SetActive(false);
+        // The targeters fade in when a step points at them.
+        foreach (var targeter in new[] { tutorial.analysisTargeter, tutorial.closeMoralsTargeter, tutorial.closeEvidenceTargeter })
+        {
+            targeter.AddComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
+            var fade = targeter.AddComponent<FadeTween>();
+            fade.fadeType = FadeType.FadeIn;
+            fade.duration = 0.5f;
+        }
     }
 }
 

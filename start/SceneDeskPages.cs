@@ -63,6 +63,7 @@ public partial class GameScene
         // A pool of cards waiting off screen on the right, one card height apart.
         var manager = Controller<NotificationManagerNew>("Notifications", canvas);
         manager.notificationIcons = Sprites(8);
+        manager.gameObject.AddComponent<NotificationsEntity>();
         for (int i = 0; i < 4; i++)
         {
             var card = Add<NotificationItemControllerNew>("Notification" + i, manager.transform);
@@ -109,6 +110,7 @@ public partial class GameScene
         var itemText = item.AddComponent<Text>();
         item.AddComponent<Button>();
         item.AddComponent<ArgumentGroupItemEvents>();
+        item.AddComponent<ArgumentItemEvents>();
         item.AddComponent<HighlighterTween>().autoStart = false;
         var itemHover = item.AddComponent<HoverTween>();
         itemHover.effectedText = itemText;
@@ -125,6 +127,10 @@ public partial class GameScene
         var studyHover = page.StudyButton.gameObject.AddComponent<HoverTween>();
         studyHover.effectedImages = page.StudyButton.GetComponent<Image>();
         studyHover.hoverEnabled = true;
+        // The pointer over the study button lights it as the page's colours say.
+        var hover = page.StudyButton.GetComponent<HoverTween>();
+        UnityEventTools.AddPersistentListener(page.StudyButton.gameObject.AddComponent<OnMouseEnterEvent>().PointerEnterEvent, hover.Hover);
+        UnityEventTools.AddPersistentListener(page.StudyButton.gameObject.AddComponent<OnMouseExitEvent>().OnMouseExit, hover.UnHover);
         page.DefaultButton = Variation("DefaultVariation", page.transform, page.DefaultVariation, "Default");
         page.FocusButton = Variation("FocusVariation", page.transform, page.FocusVariation, "Focus");
         page.SpinButton = Variation("SpinVariation", page.transform, page.SpinVariation, "Spin");
@@ -140,6 +146,12 @@ public partial class GameScene
         page.sanctityHexagon = Ui("Sanctity", hexagon).AddComponent<Image>();
         page.hexagonGreen = new Color(0.1f, 0.9f, 0.3f);
         page.hexagonRed = new Color(0.9f, 0.15f, 0.1f);
+        // A line through the five foundations' corners.
+        var line = hexagon.gameObject.AddComponent<LineRenderer>();
+        line.positionCount = 5;
+        var outline = hexagon.gameObject.AddComponent<MoralLineRenderer>();
+        Serialized(outline, "line", line);
+        Serialized(outline, "targets", new[] { page.careHexagon, page.fairnessHexagon, page.authorityHexagon[0], page.loyaltyHexagon, page.sanctityHexagon }.Select(i => i.gameObject).ToArray());
         var about = Ui("AboutMorals", page.transform, false);
         page.moralFoundationsButton = Button("MoralFoundations", page.transform, null, "Moral foundations");
         UnityEventTools.AddBoolPersistentListener(page.moralFoundationsButton.onClick, about.SetActive, true);
@@ -203,6 +215,10 @@ public partial class GameScene
         // The zoomed disk follows the pointer over the disks, so it sits on top of the canvas.
         var zoomed = Controller<ZoomedDiskUIController>("ZoomedDisk", canvas);
         zoomed.gameObject.AddComponent<Image>();
+        // However near the screen's edge the disk is, the card stays on the screen.
+        var screenArea = Ui("ScreenArea", canvas).AddComponent<BoxCollider2D>();
+        screenArea.size = new Vector2(Screen.width, Screen.height);
+        zoomed.gameObject.AddComponent<ConstrainToArea>().shapes = new[] { screenArea };
         zoomed.panel = Ui("Details", zoomed.transform, false);
         zoomed.fillImage = Ui("StudyFill", zoomed.transform).AddComponent<Image>();
         zoomed.StudyButtonText = Tmp("StudyText", Ui("StudyPrompt", zoomed.transform).transform);
@@ -385,12 +401,16 @@ public partial class GameScene
     {
         var profile = Controller<ProfilePageController>("ProfilePage", screen);
         profile.CharacterName = Label("CharacterName", profile.transform);
-        // Each stat: its icon (the tutorial's stats tour highlights them), its name and its value.
+        // Each stat: its icon (the tutorial's stats tour highlights them and counts those the pointer
+        // visits), its name and its value.
         var icons = new Image[4];
         int stat = 0;
         Text Stat(string name, out Text value)
         {
             icons[stat] = Ui(name + "Icon", profile.transform).AddComponent<Image>();
+            var counter = icons[stat].gameObject.AddComponent<PointerEnterCounter>();
+            counter.tController = tutorial;
+            counter.statName = name;
             icons[stat++].gameObject.AddComponent<HighlighterTween>().autoStart = false;
             value = Label(name + "Value", profile.transform);
             Label("Shadow", value.transform);
@@ -411,6 +431,12 @@ public partial class GameScene
         profile.perceptionBarController = bars[1];
         profile.charismaBarController = bars[2];
         profile.enduranceBarController = bars[3];
+
+        // The desktop's header: the user's first name, and the card with the stats that it opens.
+        var header = Add<HeaderUIController>("Header", osScreen);
+        header.ProfileBG = Ui("ProfileBackground", header.transform, false);
+        header.ProfilePanel = Add<ProfilePanelUIController>("ProfileCard", header.transform, false).gameObject;
+        Button("UserProfile", header.transform, header.ProfileButton);
 
         // Both prefabs: a name (child 0) and a picture (child 1).
         var portrait = Ui("ContactPortrait", prefabs);

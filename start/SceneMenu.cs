@@ -35,6 +35,10 @@ public partial class GameScene
 
         main.titleScreen = Animated(Ui("TitleScreen", canvas), "Open", "Close");
         HideAtEnd(main.titleScreen, "Close");
+        // The title's logo in the language read at start.
+        var logo = main.titleScreen.gameObject.AddComponent<LanguageActivator>();
+        logo.ENObjects = new[] { Ui("LogoEN", main.titleScreen.transform) };
+        logo.CHObjects = new[] { Ui("LogoCH", main.titleScreen.transform, false) };
 
         main.menu = Ui("Menu", canvas);
         var menuAnimation = Animated(main.menu, "Open", "TitleCanvasFade");
@@ -86,7 +90,14 @@ public partial class GameScene
         foreach (var button in install.GetComponentsInChildren<Button>(true))
             if (button != install.PrevButton && button != install.NextButton)
                 UnityEventTools.AddBoolPersistentListener(button.onClick, enableNext, true);
-        Button("Install", install.transform, main.OpenLandingPage, "Install");
+        // The contacts' ready button is Next, off until a choice; the name needs two letters to install.
+        var contacts = install.gameObject.AddComponent<ContactPointsUIController>();
+        contacts.installController = install;
+        contacts.readyButton = install.NextButton;
+        var login = install.gameObject.AddComponent<ProfileUIController>();
+        login.LoginButton = Button("Install", install.transform, main.OpenLandingPage, "Install");
+        login.userNameHover = login.LoginButton.GetComponent<HoverTween>();
+        install.CharacternameText.onValueChanged.AddListener(text => login.CheckLoginAvailability(install.CharacternameText));
     }
 
     void BuildOptions(Button open)
