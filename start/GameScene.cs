@@ -47,9 +47,7 @@ public partial class GameScene
     /// <summary>A component on a new object; AutoWire fills the references that Build leaves unset.</summary>
     public T Add<T>(string name, Transform parent, bool active = true) where T : Component
     {
-        var component = Ui(name, parent, active).AddComponent<T>();
-        wired.Add(component);
-        return component;
+        return Wire(Ui(name, parent, active).AddComponent<T>());
     }
 
     /// <summary>The scene's one component of its type: the fields of that type point at it.</summary>
@@ -59,6 +57,25 @@ public partial class GameScene
         controllers[typeof(T)] = component;
         return component;
     }
+
+    /// <summary>A component added to an object already built; AutoWire fills its references.</summary>
+    T Wire<T>(T component) where T : Component
+    {
+        wired.Add(component);
+        return component;
+    }
+
+    /// <summary>A component on the object of another, registered as the scene's one of its type.</summary>
+    T Part<T>(Component owner) where T : Component
+    {
+        var component = Wire(owner.gameObject.AddComponent<T>());
+        controllers[typeof(T)] = component;
+        return component;
+    }
+
+    /// <summary>Blank placeholder art.</summary>
+    static Sprite[] Sprites(int count) =>
+        Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero, 100)).ToArray();
 
     public static Text Label(string name, Transform parent, string text = "")
     {
@@ -108,7 +125,7 @@ public partial class GameScene
         if (controllers.TryGetValue(type, out var controller)) return controller;
         if (type == typeof(GameObject)) return Ui(name, parent);
         if (type == typeof(Transform) || type == typeof(RectTransform)) return Ui(name, parent).transform;
-        if (type == typeof(Sprite)) return Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero, 100);
+        if (type == typeof(Sprite)) return Sprites(1)[0];
         if (type == typeof(AudioClip)) return AudioClip.Create(name, 44100, 1, 44100, false);
         if (type == typeof(Material)) return new Material(Shader.Find("UI/Default"));
         if (type == typeof(TMP_Text)) type = typeof(TextMeshProUGUI);

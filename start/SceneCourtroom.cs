@@ -35,9 +35,8 @@ public partial class GameScene
 
         // The hub: inactive until the judge's call. Its chat holds the player's answers and arguments.
         var court = Controller<CourtroomController>("Courtroom", canvas, false);
-        var ui = CourtPart<CourtroomUIController>(court);
-        var chat = court.gameObject.AddComponent<ChatUIController>();
-        wired.Add(chat);
+        var ui = Part<CourtroomUIController>(court);
+        var chat = Wire(court.gameObject.AddComponent<ChatUIController>());
         chat.AnswerParentTransform = Ui("Answers", court.transform).transform;
         chat.AnswerPrefab = CourtAnswerPrefab();
         var calc = Controller<CourtroomCalculations>("Calculations", court.transform);
@@ -45,7 +44,7 @@ public partial class GameScene
         var hexagon = Controller<HexagonUIController>("Hexagon", court.transform);
         var objections = Controller<ObjectionHelper>("Objections", court.transform);
         var tweens = Controller<CourtroomTweenController>("CourtroomTweens", court.transform);
-        var jurors = CourtPart<JurorTweenController>(tweens);
+        var jurors = Part<JurorTweenController>(tweens);
 
         BuildCourtTexts(court);
         BuildCourtCalculations(calc);
@@ -65,33 +64,11 @@ public partial class GameScene
 
         // The witness stand is the call panel's caller: the stand reshuffles the name it shows.
         if (controllers.TryGetValue(typeof(CallPanelUIController), out var call) && ((CallPanelUIController)call).characterName.GetComponent<TextShuffler>() == null)
-            CourtShuffled(((CallPanelUIController)call).characterName);
+            Shuffled(((CallPanelUIController)call).characterName);
     }
-
-    /// <summary>A component on the object of another, registered as the scene's one of its type.</summary>
-    T CourtPart<T>(Component owner) where T : Component
-    {
-        var component = owner.gameObject.AddComponent<T>();
-        wired.Add(component);
-        controllers[typeof(T)] = component;
-        return component;
-    }
-
-    static Sprite[] CourtSprites(int count) =>
-        Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero, 100)).ToArray();
 
     static Image[] CourtImages(string name, Transform parent, int count) =>
         Enumerable.Range(0, count).Select(i => Ui(name + i, parent).AddComponent<Image>()).ToArray();
-
-    /// <summary>A text that scrambles and reveals itself when its shuffler is turned on.</summary>
-    static Text CourtShuffled(Text text)
-    {
-        var shuffler = text.gameObject.AddComponent<TextShuffler>();
-        shuffler.exampleText = text;
-        shuffler.speed = 0.01f;
-        shuffler.enabled = false;
-        return text;
-    }
 
     /// <summary>An answer of the courtroom's chat: its number, its text (child 0), a number key.</summary>
     GameObject CourtAnswerPrefab()
@@ -101,7 +78,7 @@ public partial class GameScene
         answer.gameObject.AddComponent<ButtonShortcut>();
         answer.gameObject.AddComponent<ArgumentGroupItemEvents>();
         var hover = answer.gameObject.AddComponent<HoverTween>();
-        hover.effectedText = CourtShuffled(Label("Text", answer.transform));
+        hover.effectedText = Shuffled(Label("Text", answer.transform));
         return answer.gameObject;
     }
 
@@ -153,8 +130,8 @@ public partial class GameScene
     /// <summary>The speaker line, the chat of the trial and its bubbles, the agreement to accept.</summary>
     void BuildCourtSpeech(CourtroomUIController ui, CourtroomTweenController tweens, Transform court)
     {
-        ui.SpeakerText = CourtShuffled(Label("Speaker", court));
-        ui.SpeakingText = CourtShuffled(Label("Speaking", court));
+        ui.SpeakerText = Shuffled(Label("Speaker", court));
+        ui.SpeakingText = Shuffled(Label("Speaking", court));
         ui.SpeakingText.gameObject.AddComponent<TypeWriterClassic>().enabled = false;
         ui.DialoguesRect = (RectTransform)Ui("Dialogues", court, false).transform;
         ui.ChatParentTransform = Ui("Chat", ui.DialoguesRect).transform;
@@ -216,8 +193,8 @@ public partial class GameScene
         jurors.RealFill = CourtGradient(Ui("RealFill", panel));
         jurors.juryRevealDuration = jurors.juryDataTweenerDuration = jurors.juryFrameTweenerDuration = 0.25f;
 
-        ui.JurySprites = CourtSprites(12);
-        ui.juryBGSprite = CourtSprites(1)[0];
+        ui.JurySprites = Sprites(12);
+        ui.juryBGSprite = Sprites(1)[0];
         jurors.JuryTweeners = new GradientTweener[12];
         jurors.JuryColorControllers = new JuryColorController[12];
         ui.JuryMasks = new Image[12];
@@ -240,7 +217,7 @@ public partial class GameScene
             Ui("Pixels", ui.JuryMasks[i].transform).AddComponent<Image>();
             var commodore = ui.JuryCommodoreSprites[i] = Ui("Signal", juror.transform).AddComponent<Image>();
             juror.cSprite = commodore.gameObject.AddComponent<CommodoreSprite>();
-            juror.cSprite.sprites = CourtSprites(2);
+            juror.cSprite.sprites = Sprites(2);
             commodore.gameObject.AddComponent<RevealTween>().autoStart = false;
 
             juror.careImg = Ui("Care", juror.transform).AddComponent<Image>();
@@ -323,8 +300,8 @@ public partial class GameScene
             tooltip.cooldown = hexagon.SkillCooldowns[i];
             tooltip.xMultiplier = tooltip.yMultiplier = 1f;
         }
-        hexagon.GreyedStats = CourtSprites(12);
-        hexagon.ColoredStats = CourtSprites(12);
+        hexagon.GreyedStats = Sprites(12);
+        hexagon.ColoredStats = Sprites(12);
         hexagon.CurrentCooldowns = new int[12];
         hexagon.SkillCooldownMasks = CourtImages("Cooldown", hexagon.transform, 12);
         hexagon.authorityHexagon = CourtImages("Authority", hexagon.transform, 2);
@@ -380,7 +357,7 @@ public partial class GameScene
     void BuildCaseResults()
     {
         var results = Controller<CaseResultPageUIController>("CaseResults", canvas, false);
-        var tweens = CourtPart<CaseResultsTweenController>(results);
+        var tweens = Part<CaseResultsTweenController>(results);
         results.caseResultsTweenController = tweens;
         tweens.caseResultsPageUIController = results;
         results.ResultsCanvasObj = results.gameObject;

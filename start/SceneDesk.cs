@@ -139,12 +139,6 @@ public partial class GameScene
     static void Serialized(Component component, string field, object value) =>
         component.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(component, value);
 
-    T Wire<T>(T component) where T : Component
-    {
-        wired.Add(component);
-        return component;
-    }
-
     T Sound<T>(string name, Transform parent) where T : Component
     {
         var sound = Controller<T>(name, parent);
@@ -182,7 +176,7 @@ public partial class GameScene
         UnityEventTools.AddPersistentListener(writer.OnWritingStarted, phone.Speak);
         UnityEventTools.AddPersistentListener(writer.OnWritingFinished, phone.ShutUp);
         phone.speechImage = Ui("SoundWave", phone.Nectar.transform).AddComponent<Image>();
-        phone.soundWaveStates = Enumerable.Range(0, 4).Select(i => Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero, 100)).ToArray();
+        phone.soundWaveStates = Sprites(4);
         Button("TapPhone", phone.Nectar.transform, phone.NectarScreenTap, "Tap");
         phone.NectarRandomTextsEN = new[] { "Plug in your case USB to get to work.", "Another day, another case." };
         phone.NectarRandomTextsTR = new[] { "Çalışmak için dava USB'sini tak." };

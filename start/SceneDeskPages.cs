@@ -222,9 +222,7 @@ public partial class GameScene
         zoomed.panel = Ui("Details", zoomed.transform, false);
         zoomed.fillImage = Ui("StudyFill", zoomed.transform).AddComponent<Image>();
         zoomed.StudyButtonText = Tmp("StudyText", Ui("StudyPrompt", zoomed.transform).transform);
-        var study = zoomed.gameObject.AddComponent<StudyController>();
-        wired.Add(study);
-        controllers[typeof(StudyController)] = study;
+        var study = Part<StudyController>(zoomed);
         study.argumentsPageUIController = page;
         study.fillImage = zoomed.fillImage;
         study.studyButton = zoomed.StudyButtonText.transform.parent.gameObject;
@@ -462,9 +460,6 @@ public partial class GameScene
     }
 
     static TMP_Text Tmp(string name, Transform parent) => Ui(name, parent).AddComponent<TextMeshProUGUI>();
-
-    static Sprite[] Sprites(int count) =>
-        Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero, 100)).ToArray();
 
     static string[] Stories(string group) => Enumerable.Range(1, 5)
         .Select(level => "Your " + group + " contact of level " + level + " owes you a favour from this case, and will remember it.").ToArray();

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using ELVAVAN;
 using UnityEngine;
 using UnityEngine.UI;
@@ -93,14 +94,19 @@ public class MenuTests : GameTest
         Assert.NotNull(Object.FindObjectOfType<MainController>());
     }
 
+    /// <summary>Starts a new game from the title menu and installs the character with these choices.</summary>
+    static Host NewGame(params string[] choices)
+    {
+        var host = Boot();
+        foreach (var command in new[] { "wait 4", "click NewGame" }.Concat(choices).Concat(new[] { "click Install", "wait 2" }))
+            host.Execute(command);
+        return host;
+    }
+
     [Fact]
     public void ANewGameInstallsTheCharacterOpensTheDesktopAndStartsTheClock()
     {
-        var host = Boot();
-
-        foreach (var command in new[] { "wait 4", "click NewGame", "click Portrait2", "click Next", "type CharacterName Ada Stone",
-            "click Orator", "click Next", "click Academics", "click Next", "click Install", "wait 2" })
-            host.Execute(command);
+        NewGame("click Portrait2", "click Next", "type CharacterName Ada Stone", "click Orator", "click Next", "click Academics", "click Next");
 
         Assert.Equal("Ada Stone", TXTReader.GetLineValue(Globals.appUserDataPath, Globals.characterSheetFileName, "charactername"));
         Assert.Equal("5", TXTReader.GetLineValue(Globals.appUserDataPath, Globals.characterSheetFileName, "charisma"));
@@ -114,9 +120,7 @@ public class MenuTests : GameTest
     [Fact]
     public void TheClockCountsDownToTheCaseDateAndIsSavedForAContinuedGame()
     {
-        var host = Boot();
-        foreach (var command in new[] { "wait 4", "click NewGame", "click Portrait0", "type CharacterName Ada Stone", "click Detective", "click Elites", "click Install", "wait 2" })
-            host.Execute(command);
+        var host = NewGame("click Portrait0", "type CharacterName Ada Stone", "click Detective", "click Elites");
         var main = Object.FindObjectOfType<MainController>();
         Assert.Equal("1 day 0 hour 8 minutes", main.currentCase.GetRemainingTime());
 
@@ -131,9 +135,7 @@ public class MenuTests : GameTest
     [Fact]
     public void ThePauseMenuStopsTimeAndQuitsToTheMenuOrTheProgram()
     {
-        var host = Boot();
-        foreach (var command in new[] { "wait 4", "click NewGame", "click Portrait0", "type CharacterName Ada Stone", "click Detective", "click Elites", "click Install", "wait 2" })
-            host.Execute(command);
+        var host = NewGame("click Portrait0", "type CharacterName Ada Stone", "click Detective", "click Elites");
         var main = Object.FindObjectOfType<MainController>();
 
         host.Execute("click MenuButton");
