@@ -70,10 +70,9 @@ namespace UnityEngine
             if (source == null) return (T)original.MemberwiseClone();
 
             var map = new Dictionary<Object, Object>();
-            GameObject copy;
-            using (PlayerLoop.DeferMessages())
+            using (var deferral = PlayerLoop.DeferMessages())
             {
-                copy = CloneTree(source, map);
+                var copy = deferral.root = CloneTree(source, map);
                 copy.name = source.name + "(Clone)";
                 foreach (var pair in map.ToList())
                     if (pair.Key is Component c && !(c is Transform)) CopySerializedFields(c, (Component)pair.Value, map);

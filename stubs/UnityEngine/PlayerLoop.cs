@@ -99,20 +99,25 @@ namespace UnityEngine
 
         internal static void QueueDestroy(Object target, float delay) => destroyQueue.Add((target, Time.time + delay));
 
-        /// <summary>While deferred, components get no messages; at the end every object is brought up to date.</summary>
-        public static IDisposable DeferMessages()
+        /// <summary>
+        /// While deferred, components get no messages; at the end the deferral's root, or else every
+        /// object, is brought up to date.
+        /// </summary>
+        internal static Deferral DeferMessages()
         {
             deferDepth++;
             return new Deferral();
         }
 
-        sealed class Deferral : IDisposable
+        internal sealed class Deferral : IDisposable
         {
+            internal GameObject root;
+
             public void Dispose()
             {
                 if (--deferDepth > 0) return;
-                foreach (var root in GameObject.all.Where(g => g.transform.parent == null).ToList())
-                    SyncTree(root);
+                foreach (var g in root != null ? new[] { root } : GameObject.all.Where(g => g.transform.parent == null).ToArray())
+                    SyncTree(g);
             }
         }
 
@@ -127,10 +132,11 @@ namespace UnityEngine
         internal static void Sync(Component component)
         {
             if (deferDepth > 0 || component.destroyed || !(component is MonoBehaviour b)) return;
-            if (!behaviours.Contains(b)) behaviours.Add(b);
             if (b.gameObject.activeInHierarchy && !b.awoken)
             {
+                // Only an awoken behaviour can be enabled, so the loop's list holds the awoken ones.
                 b.awoken = true;
+                behaviours.Add(b);
                 CallMessage(b, "Awake");
             }
             bool shouldBeEnabled = !b.destroyed && b.enabled && b.gameObject.activeInHierarchy && b.awoken;
