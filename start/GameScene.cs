@@ -31,6 +31,10 @@ public partial class GameScene
         BuildDesk();
         BuildDeskPages();
         BuildCourtroom();
+        // The pause menu shields the game's canvases from the pointer, not its own pages.
+        main.canvasGroups = new Component[] { main.InstallController.transform, osScreen, Registered<OSAssistantUIController>(), Registered<NotificationManagerNew>(),
+            Registered<ContactsLevelUpUIController>(), Registered<CourtroomController>(), Registered<CaseResultPageUIController>() }
+            .Select(part => part.gameObject.AddComponent<CanvasGroup>()).ToArray();
         foreach (var component in wired.ToList())
             AutoWire(component);
     }

@@ -9,7 +9,7 @@ static class Program
     {
         var host = new Host();
         host.Boot(args.Length > 0 && args[0] == "translation" ? 1 : 0);
-        Console.WriteLine("Commands: click NAME, type NAME TEXT, key KEY, wait SECONDS, show, quit");
+        Console.WriteLine("Commands: click NAME, type NAME TEXT, key KEY, hold KEY SECONDS, hover NAME, drag NAME TARGET, wait SECONDS, show, quit");
         string line;
         while (!host.QuitRequested && (line = Console.ReadLine()) != null)
             host.Execute(line);

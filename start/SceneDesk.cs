@@ -436,12 +436,24 @@ public partial class GameScene
 
     void BuildPlug()
     {
+        // The sticks are dragged on the main canvas, which casts the pointer at its graphics.
+        canvas.gameObject.AddComponent<GraphicRaycaster>();
+        canvas.gameObject.AddComponent<GraphicRaycastHelper>().raycastEventType = RaycastEventType.OnMouse;
         var plug = Controller<PlugController>("USBSlot", osScreen);
+        plug.gameObject.AddComponent<Image>();
+        plug.transform.localPosition = new Vector3(0f, -400f, 0f);
         var slot = plug.gameObject.AddComponent<DroppableHelper>();
         slot.anythingCanDrop = slot.snapToOrigin = slot.MakeChildOfSlotOnSuccess = true;
-        // The stick's collider now lies in the slot's trigger, as the physics would report it.
-        slot.OnDropSuccess.AddListener(() => plug.gameObject.SendMessage("OnTriggerEnter2D", slot.droppedObj.GetComponent<Collider2D>()));
+        // The physics' part: a stick dropped on the slot lies in its trigger, and leaves it when it
+        // is dragged off.
+        DraggableHelper inTrigger = null;
+        slot.OnDropSuccess.AddListener(() =>
+        {
+            inTrigger = slot.droppedObj;
+            plug.gameObject.SendMessage("OnTriggerEnter2D", inTrigger.GetComponent<Collider2D>());
+        });
         var tray = Ui("USBTray", osScreen).transform;
+        tray.localPosition = new Vector3(-600f, -400f, 0f);
         plug.CaseUSBs = new GameObject[4];
         for (int i = 0; i < 4; i++)
         {
@@ -450,6 +462,12 @@ public partial class GameScene
             usb.AddComponent<BoxCollider2D>();
             var drag = usb.AddComponent<DraggableHelper>();
             drag.myCanvas = canvas.GetComponent<Canvas>();
+            drag.OnDragStart.AddListener(() =>
+            {
+                if (inTrigger != drag) return;
+                inTrigger = null;
+                plug.gameObject.SendMessage("OnTriggerExit2D", usb.GetComponent<Collider2D>());
+            });
             plug.CaseUSBs[i] = usb;
         }
         plug.usbHighlighter = Label("USBHighlighter", osScreen, "Plug in the USB").gameObject;
@@ -470,23 +488,6 @@ public partial class GameScene
         plug.loadingPC.GetComponent<Animator>().runtimeAnimatorController.AddEvent("Close", 0.5f, a => loading.OpenNav());
         Serialized(plug.loadingPhone.AddComponent<AnimationHook>(), "anim", loading.phoneUIController.Nectar.GetComponent<Animator>());
 
-        // The player's drag of a stick onto the slot and back off it: the drop the drag ends in.
-        Button("PlugUSB", osScreen, null, "Plug USB").onClick.AddListener(() =>
-        {
-            var usb = plug.CaseUSBs.LastOrDefault(u => u.activeSelf && u.transform.parent != plug.transform)?.GetComponent<DraggableHelper>();
-            if (usb == null || !usb.enabled || DraggableHelper.draggablesFrozen || slot.droppedObj != null) return;
-            usb.attachedSlot = usb.transform.parent;
-            slot.Initialise(usb);
-            usb.OnDragEndOverride.Invoke();
-        });
-        Button("UnplugUSB", osScreen, null, "Unplug USB").onClick.AddListener(() =>
-        {
-            var usb = slot.droppedObj;
-            if (usb == null || !usb.enabled || DraggableHelper.draggablesFrozen) return;
-            usb.transform.SetParent(tray, false);
-            slot.droppedObj = null;
-            plug.gameObject.SendMessage("OnTriggerExit2D", usb.GetComponent<Collider2D>());
-        });
     }
 
     void BuildTutorial()
@@ -524,10 +525,12 @@ public partial class GameScene
 public class HostName : MonoBehaviour
 {
     public string prefix;
+    /// <summary>When set, the copy is named by this object's place in its list ("Restore2"), whatever its text.</summary>
+    public Transform place;
 
     void Start()
     {
-        var text = GetComponentInChildren<Text>()?.text;
-        name = prefix + (string.IsNullOrEmpty(text) || GetComponent<Text>() != null ? (transform.GetSiblingIndex() + 1).ToString() : text);
+        var text = place != null ? null : GetComponentInChildren<Text>()?.text;
+        name = prefix + (string.IsNullOrEmpty(text) || GetComponent<Text>() != null ? ((place != null ? place : transform).GetSiblingIndex() + 1).ToString() : text);
     }
 }

@@ -28,6 +28,7 @@ public partial class GameScene
         // The nav bar's buttons open the pages, as their inspector listeners did.
         UnityEventTools.AddPersistentListener(navUI.ArgumentsButton.onClick, arguments.Initialise);
         UnityEventTools.AddPersistentListener(navUI.ArgumentsButton.onClick, arguments.defenseDeckDropUIController.Instantiate);
+        UnityEventTools.AddPersistentListener(navUI.ArgumentsButton.onClick, Registered<AllItemsDroppableUIController>().Instantiate);
         UnityEventTools.AddPersistentListener(navUI.ProfileButton.onClick, profile.Initialise);
         tablet.caseFileButton = navUI.CaseFileButton;
         levelUp.nextCaseController = main.nextCase;
@@ -43,6 +44,7 @@ public partial class GameScene
         HideAtEnd(Animate(tablet.TabletNectar, "NECTAR_Open", "NECTAR_Close"), "NECTAR_Close");
         tablet.NectartTitle = Label("NectarTitle", Ui("TitleBar", tablet.TabletNectar.transform).transform);
         tablet.NectarSpeechText = Label("NectarSpeech", tablet.TabletNectar.transform);
+        tablet.NectarSpeechText.gameObject.SetActive(false);
         var writer = tablet.NectarSpeechText.gameObject.AddComponent<TypeWriterClassic>();
         UnityEventTools.AddPersistentListener(writer.OnWritingStarted, tablet.Speak);
         UnityEventTools.AddPersistentListener(writer.OnWritingFinished, tablet.ShutUp);
@@ -186,7 +188,7 @@ public partial class GameScene
         deck.DeckLimitsText = Tmp("DeckLimits", deck.transform);
 
         // The tray holds the disks that are not in the deck; anything dropped on it stays there.
-        var tray = Add<AllItemsDroppableUIController>("DiskTray", deckCanvas.transform);
+        var tray = Controller<AllItemsDroppableUIController>("DiskTray", deckCanvas.transform);
         var trayRect = (RectTransform)tray.transform;
         trayRect.sizeDelta = new Vector2(400f, 300f);
         trayRect.localPosition = new Vector3(-300f, 0f, 0f);
@@ -202,6 +204,7 @@ public partial class GameScene
         disk.gameObject.AddComponent<Image>();
         disk.gameObject.AddComponent<LayoutElement>();
         disk.gameObject.AddComponent<ZoomDiskOnHover>();
+        disk.gameObject.AddComponent<HostName>().prefix = "Disk";
         disk.diskColorOptions = new[] { Color.red, new Color(1f, 0.5f, 0f), new Color(1f, 0.92f, 0.02f), Color.green, new Color(0f, 1f, 1f), new Color(0f, 0f, 1f), new Color(1f, 0f, 1f), new Color(0.5f, 0.5f, 0.5f) };
         disk.panel = Ui("Details", disk.transform, false);
         disk.onDragParent = deck.onDragParent;

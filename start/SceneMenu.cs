@@ -1,6 +1,7 @@
 // The title menu and its pages: new game and install, continue, options, load and restore, the
 // pause menu, and the end-of-demo screen.
 using System;
+using System.Linq;
 using ELVAVAN;
 using UnityEditor.Events;
 using UnityEngine;
@@ -54,7 +55,6 @@ public partial class GameScene
         var load = Button("Load", main.menu.transform, null, "Load");
         Button("QuitToMenu", main.menu.transform, main.QuitToMenu, "Quit to menu");
         main.quit = Button("Quit", main.menu.transform, main.QuitGame, "Quit").GetComponentInChildren<Text>();
-        main.canvasGroups = new[] { canvas.gameObject.AddComponent<CanvasGroup>() };
         foreach (var label in main.menu.GetComponentsInChildren<Text>())
             label.gameObject.AddComponent<UITranslated>();
         Button("MenuButton", canvas, main.MenuToggle, "Menu");
@@ -85,17 +85,25 @@ public partial class GameScene
             portraits.characterButtons[i] = Button("Portrait" + i, portraits.transform, portraits.SetSelectedCharacter, i);
         foreach (var (name, archetype) in new[] { ("Detective", "detective"), ("Analyst", "analyst"), ("Orator", "orator"), ("Outlaster", "outlaster") })
             Button(name, install.transform, install.SetArchetype, archetype, name);
-        foreach (var (name, contact) in new[] { ("Elites", 0), ("Bureaucrats", 1), ("Academics", 2), ("Underworld", 3) })
-            Button(name, install.transform, install.SetContactChoice, contact, name);
         foreach (var button in install.GetComponentsInChildren<Button>(true))
             if (button != install.PrevButton && button != install.NextButton)
                 UnityEventTools.AddBoolPersistentListener(button.onClick, enableNext, true);
-        // The contacts' ready button is Next, off until a choice; the name needs two letters to install.
+        // The contacts are toggles: the first one on is the choice, and their ready button, Next,
+        // stays off until one is on.
         var contacts = install.gameObject.AddComponent<ContactPointsUIController>();
         contacts.installController = install;
         contacts.readyButton = install.NextButton;
+        contacts.contactToggles = new[] { "Elites", "Bureaucrats", "Academics", "Underworld" }.Select(name =>
+        {
+            var toggle = Ui(name, install.transform).AddComponent<Toggle>();
+            Label("Label", toggle.transform, name);
+            UnityEventTools.AddVoidPersistentListener(toggle.onValueChanged, contacts.CheckIsReady);
+            return toggle;
+        }).ToArray();
+        // The name needs two letters to install.
         var login = install.gameObject.AddComponent<ProfileUIController>();
         login.LoginButton = Button("Install", install.transform, main.OpenLandingPage, "Install");
+        login.LoginButton.interactable = false;
         login.userNameHover = login.LoginButton.GetComponent<HoverTween>();
         install.CharacternameText.onValueChanged.AddListener(text => login.CheckLoginAvailability(install.CharacternameText));
     }
@@ -123,7 +131,7 @@ public partial class GameScene
         UnityEventTools.AddBoolPersistentListener(open.onClick, loadPage.gameObject.SetActive, true);
         UnityEventTools.AddPersistentListener(open.onClick, loadPage.CreateLoadObjects);
         loadPage.mController = main;
-        loadPage.titleScreenCanvasGroup = main.canvasGroups[0];
+        loadPage.titleScreenCanvasGroup = main.menu.AddComponent<CanvasGroup>();
         loadPage.loadPageCanvasGroup = loadPage.gameObject.AddComponent<CanvasGroup>();
         loadPage.loadScreenAnimator = Animate(loadPage.gameObject, "Open", "Close");
         HideAtEnd(loadPage.loadScreenAnimator, "Close");
@@ -140,6 +148,9 @@ public partial class GameScene
         entry.headerText = Label("Header", entry.transform);
         entry.contentText = Label("Content", entry.transform);
         entry.button = Button("Restore", entry.transform, null, "Restore");
+        var restoreName = entry.button.gameObject.AddComponent<HostName>();
+        restoreName.prefix = "Restore";
+        restoreName.place = entry.transform;
         entry.canvasGroup = entry.gameObject.AddComponent<CanvasGroup>();
         loadPage.LoadObjectPrefab = entry.gameObject;
 

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.EventSystems: the event system, pointer event data, raycast results, the
 // handler interfaces the game implements, EventTrigger and ExecuteEvents. Pointer events are not
-// dispatched here: the host calls the game's handler methods itself.
+// dispatched here: the host sends them with ExecuteEvents.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -61,6 +61,8 @@ namespace UnityEngine.EventSystems
     {
         public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
 
+        public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } = (h, e) => h.OnPointerEnter((PointerEventData)e);
+        public static EventFunction<IPointerExitHandler> pointerExitHandler { get; } = (h, e) => h.OnPointerExit((PointerEventData)e);
         public static EventFunction<IBeginDragHandler> beginDragHandler { get; } = (h, e) => h.OnBeginDrag((PointerEventData)e);
         public static EventFunction<IDragHandler> dragHandler { get; } = (h, e) => h.OnDrag((PointerEventData)e);
         public static EventFunction<IEndDragHandler> endDragHandler { get; } = (h, e) => h.OnEndDrag((PointerEventData)e);

@@ -78,7 +78,8 @@ namespace UnityEngine.UI
                 resultAppendList.Add(new RaycastResult { gameObject = hits[i] });
         }
 
-        static bool BlockedByGroup(Transform t)
+        /// <summary>Whether a CanvasGroup on the object or above it lets no pointer through; the host's clicks ask it too.</summary>
+        public static bool BlockedByGroup(Transform t)
         {
             for (; t != null; t = t.parent)
                 if (t.gameObject.GetComponents<CanvasGroup>().Any(g => g.enabled && !g.blocksRaycasts)) return true;

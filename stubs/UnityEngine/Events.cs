@@ -122,6 +122,8 @@ namespace UnityEditor.Events
 
         public static void AddPersistentListener<T0>(UnityEvent<T0> e, UnityAction<T0> call) => e.AddPersistent(call, PersistentCall.Mode.EventArgument);
 
+        public static void AddVoidPersistentListener(UnityEventBase e, UnityAction call) => e.AddPersistent(call, PersistentCall.Mode.Void);
+
         public static void AddIntPersistentListener(UnityEventBase e, UnityAction<int> call, int argument) =>
             e.AddPersistent(call, PersistentCall.Mode.Int, p => p.intArgument = argument);
 

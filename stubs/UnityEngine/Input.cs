@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Input: the keys, mouse buttons, mouse position and axes that the host
-// sets. A pressed key is down for one frame, held during it, and up the frame after.
+// sets. A pressed key is down for one frame, held during it, and up the frame after; a held key is
+// down on its first frame, held until it is released, and up the frame after.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,7 +14,8 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), held = new HashSet<KeyCode>(), current = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition { get; set; }
@@ -21,19 +23,29 @@ namespace UnityEngine
         /// <summary>Set by the host: the key goes down at the start of the next frame.</summary>
         public static void Press(KeyCode key) => pressed.Add(key);
 
+        /// <summary>Set by the host: the key goes down at the start of the next frame and stays held until Release.</summary>
+        public static void Hold(KeyCode key) => held.Add(key);
+
+        public static void Release(KeyCode key) => held.Remove(key);
+
         public static void SetAxis(string axisName, float value) => axes[axisName] = value;
 
         internal static void BeginFrame()
         {
+            pressed.UnionWith(held);
             up.Clear();
-            up.UnionWith(down);
+            up.UnionWith(current);
+            up.ExceptWith(pressed);
             down.Clear();
             down.UnionWith(pressed);
+            down.ExceptWith(current);
+            current.Clear();
+            current.UnionWith(pressed);
             pressed.Clear();
         }
 
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
+        public static bool GetKey(KeyCode key) => current.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);

@@ -36,6 +36,8 @@ namespace UnityEngine
 
         public static void Frame(float deltaTime = FrameTime)
         {
+            // The host's input belongs to the frame before: what it destroyed goes before any Start.
+            DestroyDue();
             inFrame = true;
             Time.Advance(deltaTime);
             Input.BeginFrame();
@@ -52,17 +54,22 @@ namespace UnityEngine
             Updating?.Invoke();
             foreach (var b in behaviours.ToList().Where(b => !b.destroyed && b.enableCalled && b.started))
                 CallMessage(b, "LateUpdate");
-            foreach (var entry in destroyQueue.Where(e => e.time <= Time.time).ToList())
-            {
-                destroyQueue.Remove(entry);
-                entry.target.DestroyNow();
-            }
+            DestroyDue();
             inFrame = false;
             if (pendingScene is var (index, operation))
             {
                 pendingScene = null;
                 LoadSceneNow(index);
                 operation.isDone = true;
+            }
+        }
+
+        static void DestroyDue()
+        {
+            foreach (var entry in destroyQueue.Where(e => e.time <= Time.time).ToList())
+            {
+                destroyQueue.Remove(entry);
+                entry.target.DestroyNow();
             }
         }
 

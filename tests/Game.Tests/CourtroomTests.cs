@@ -219,8 +219,8 @@ public class CourtroomTests : GameTest
 
     /// <summary>
     /// A saved game on case0 whose deadline has passed (the client has named Ilsa Brandt as a
-    /// witness): opening the phone's contacts brings the judge's call, as on the desk, and it is
-    /// answered.
+    /// witness): plugging its USB opens the phone's contacts, which bring the judge's call, and it
+    /// is answered.
     /// </summary>
     void StartTrial()
     {
@@ -235,9 +235,9 @@ public class CourtroomTests : GameTest
 
         host = Boot();
         host.Execute("click Continue");
-        host.Execute("wait 10");
-        PhoneUIController.OpenContacts();
         host.Execute("wait 2");
+        host.Execute("drag case0 USBSlot");
+        host.Execute("wait 3");
         host.Execute("click Answer");
         Until(() => (court = Object.FindObjectOfType<CourtroomController>()) != null);
     }

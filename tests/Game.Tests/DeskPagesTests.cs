@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using ELVAVAN;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -31,8 +30,11 @@ public class DeskPagesTests : GameTest
 
         Assert.Contains(CleanTests + ":2", File.ReadAllLines(CaseFile("-arguments_found.txt")));
         Assert.Contains("[Argument Extracted]", host.ShownTexts());
+        // The tablet's first speech is typed out whole and stays up a while.
+        host.Execute("wait 4");
+        Assert.Contains("After 0 minutes  of work, you have found the argument: [ Clean Tests ]. It's under Quality of Life", host.ShownTexts());
 
-        host.Execute("wait 30");
+        host.Execute("wait 26");
         host.Execute("click Argument2");
         host.Execute("wait 1");
         var palette = page.careHexagon.color;
@@ -79,15 +81,10 @@ public class DeskPagesTests : GameTest
         var noPriors = Object.FindObjectOfType<MainController>().currentCase.currentCaseEntity.Arguments.Find(a => a.uniqueName == NoPriors);
         File.WriteAllText(Path.Combine(Globals.appUserDataPath, "deck.txt"), JsonUtility.ToJson(new DeckJsonObject { deckItems = new List<DialogueItemEntity> { noPriors } }));
         host.Execute("click Arguments");
-        var disk = Object.FindObjectOfType<DefenseDeckDropUIController>().contentTransform.GetChild(0);
 
-        disk.GetComponent<ZoomDiskOnHover>().OnPointerEnter(null);
+        host.Execute("hover DeckContent/Disk1");
         Assert.Equal("hold space key to study \n'Quality of Life' disks", ZoomedDiskUIController.self.StudyButtonText.text);
-        for (int frame = 0; frame < 45; frame++)
-        {
-            Input.Press(KeyCode.Space);
-            PlayerLoop.Frame();
-        }
+        host.Execute("hold Space 1.5");
         Assert.True(ZoomedDiskUIController.self.GetComponent<StudyController>().isLocked);
         host.Execute("wait 40");
 
@@ -149,19 +146,25 @@ public class DeskPagesTests : GameTest
     }
 
     [Fact]
-    public void DraggingAnArgumentDiskIntoTheDeckSavesTheDeck()
+    public void FoundArgumentsDraggedFromTheTrayIntoTheDeckAreSavedAndCounted()
     {
         SavedCase();
         var host = Continue();
         var deck = Object.FindObjectOfType<DefenseDeckDropUIController>();
+        var tray = Object.FindObjectOfType<AllItemsDroppableUIController>();
         Assert.Equal("(0/5)", deck.DeckLimitsText.text);
+        Assert.Equal(2, tray.GetComponentsInChildren<DiskUIController>().Length);
 
-        DragIntoDeck(NoPriors);
+        host.Execute("drag DiskTray/Disk1 DefenseDeck");
+        host.Execute("drag DiskTray/Disk2 DefenseDeck");
 
+        // Poor Light (Doubtful Identification, group 1) and No Priors (Quality of Life, group 2).
         var saved = JsonUtility.FromJson<DeckJsonObject>(File.ReadAllText(Path.Combine(Globals.appUserDataPath, "deck.txt")));
-        Assert.Equal(new[] { NoPriors }, saved.deckItems.Select(d => d.uniqueName));
-        Assert.Equal("(1/5)", deck.DeckLimitsText.text);
-        Assert.Equal("Quality of Life", deck.contentTransform.GetComponentInChildren<DiskUIController>().ArgumentGroupTitle.text);
+        Assert.Equal(new[] { PoorLight, NoPriors }, saved.deckItems.Select(d => d.uniqueName));
+        Assert.Equal("(2/5)", deck.DeckLimitsText.text);
+        Assert.Equal(("+1.3", "-0.1"), (deck.FairnessText.text, deck.SubversionText.text));
+        Assert.Empty(tray.GetComponentsInChildren<DiskUIController>());
+        Assert.Equal("Quality of Life", deck.contentTransform.GetChild(1).GetComponent<DiskUIController>().ArgumentGroupTitle.text);
         Assert.False(deck.readyForCaseButton.interactable);
         Assert.True(Exceptions.Count == 0, string.Join("\n", Exceptions));
     }
@@ -174,8 +177,9 @@ public class DeskPagesTests : GameTest
         File.WriteAllText(Path.Combine(Globals.appUserDataPath, "deck.txt"), JsonUtility.ToJson(full));
         var host = Continue();
         var deck = Object.FindObjectOfType<DefenseDeckDropUIController>();
+        var disk = Object.FindObjectsOfType<DiskUIController>().Single(d => d.currenDialogueItemEntity.uniqueName == NoPriors);
 
-        var disk = DragIntoDeck(NoPriors);
+        host.Execute("drag DiskTray/Disk2 DefenseDeck");
 
         Assert.Equal(5, JsonUtility.FromJson<DeckJsonObject>(File.ReadAllText(Path.Combine(Globals.appUserDataPath, "deck.txt"))).deckItems.Count);
         Assert.Equal("(5/5)", deck.DeckLimitsText.text);
@@ -246,29 +250,6 @@ public class DeskPagesTests : GameTest
         var results = Object.FindObjectOfType<ContactsLevelUpUIController>().CaseResultsObj.GetComponent<CaseResultPageUIController>();
         results.gameObject.SetActive(true);
         results.Init("Win", "The jury believed Krut.", new List<HighlightMessageEntity>(), 0, 11, 0);
-    }
-
-    /// <summary>
-    /// Nothing in the game makes disks of the found arguments: the test lays one on the tray, as
-    /// the deck makes its own, and drags it onto the deck with the pointer handlers.
-    /// </summary>
-    static GameObject DragIntoDeck(string argument)
-    {
-        var deck = Object.FindObjectOfType<DefenseDeckDropUIController>();
-        var tray = Object.FindObjectOfType<AllItemsDroppableUIController>();
-        var disk = Object.Instantiate(deck.diskPrefab, tray.transform);
-        var entity = deck.currentCase.currentCaseEntity.Arguments.Find(a => a.uniqueName == argument);
-        disk.GetComponent<DiskUIController>().Instantiate(entity.ArgumentGroup % 7, entity);
-        PlayerLoop.Frame();
-
-        Input.mousePosition = deck.transform.position;
-        Input.Press(KeyCode.Mouse0);
-        PlayerLoop.Frame();
-        var pointer = new PointerEventData(EventSystem.current) { position = Input.mousePosition };
-        disk.GetComponent<DraggableHelper>().OnDrag(pointer);
-        disk.GetComponent<DraggableHelper>().OnEndDrag(pointer);
-        PlayerLoop.Frame();
-        return disk;
     }
 
     /// <summary>

@@ -68,7 +68,7 @@ public class DeskTests : GameTest
         Assert.Contains(host.ShownTexts(), t => t.StartsWith("I'm N.E.C.T.A.R"));
 
         // The blinking inbox, the case USB (twelve seconds later), the case files and the briefing film.
-        Run(host, "click TapPhone", "click Mail", "wait 13", "click PlugUSB", "wait 1", "click CaseFiles", "wait 11", "click case_brief", "wait 6");
+        Run(host, "click TapPhone", "click Mail", "wait 13", "drag case0 USBSlot", "wait 1", "click CaseFiles", "wait 11", "click case_brief", "wait 6");
         Assert.Equal(4, tutorial.CurrentTutorialStep);
         Assert.False(Named("case_brief").GetComponent<Button>().interactable);
 
@@ -115,7 +115,7 @@ public class DeskTests : GameTest
         Assert.False(Scene<NavUIController>().CaseFileButton.interactable);
         Assert.Contains("It looks like you got a new mail, it probably is a new case because the grind never ends.", host.ShownTexts());
 
-        Run(host, "click Mail", "wait 5", "click PlugUSB", "wait 3");
+        Run(host, "click Mail", "wait 5", "drag case1 USBSlot", "wait 3");
 
         Assert.Equal("112", ConfigValue("CurrentTutorialStep"));
         Assert.Equal("2", ConfigValue("StartedCase"));
@@ -130,7 +130,7 @@ public class DeskTests : GameTest
         var host = Continue();
         var nav = Scene<NavUIController>();
 
-        Run(host, "click PlugUSB", "wait 2", "click CaseFiles", "wait 1");
+        Run(host, "drag case0 USBSlot", "wait 2", "click CaseFiles", "wait 1");
         Assert.Equal(3, (int)nav.activeScreen);
         Assert.Equal(new[] { false, false, true, false, false }, new[] { nav.CallScreen, nav.MailScreen, nav.CaseFilesScreen, nav.ProfileScreen, nav.ArgumentsScreen }.Select(s => s.activeSelf));
 
@@ -190,7 +190,7 @@ public class DeskTests : GameTest
         Found("potential_witnesses", "2frzx2UZ2Ag:1");
         var host = Continue();
 
-        Run(host, "click PlugUSB", "wait 2");
+        Run(host, "drag case0 USBSlot", "wait 2");
 
         Assert.True(File.Exists(Path.Combine(Cases, "en", "case0.txt")));
         Assert.True(File.Exists(Path.Combine(Cases, "case0-allows.txt")));
@@ -203,7 +203,7 @@ public class DeskTests : GameTest
         Assert.Contains("damage_report.doc", shown);
         Assert.Contains("City damage report, Quay Row, 23:52. One tea stall destroyed. Repair cost 4200 credits. Pod registration: not recorded.", shown);
 
-        Run(host, "click UnplugUSB", "wait 2");
+        Run(host, "drag case0 USBTray", "wait 2");
         Assert.Null(Named("Call Krut Mendel"));
         Assert.Contains("You must plug your case usb to continue.", host.ShownTexts());
         Assert.Empty(Exceptions);
@@ -217,7 +217,7 @@ public class DeskTests : GameTest
         Found("key_dialogues", "rXSb2l8Z2Ag:1");
         Found("potential_witnesses", "2frzx2UZ2Ag:1");
         var host = Continue();
-        Run(host, "click PlugUSB", "wait 2", "click Call Krut Mendel", "wait 8");
+        Run(host, "drag case0 USBSlot", "wait 2", "click Call Krut Mendel", "wait 8");
         Assert.Contains("Thank you for calling. I did not know who else to ask.", host.ShownTexts());
 
         // Four answers down to the contact check: only the Elites friend is offered.
@@ -284,7 +284,7 @@ public class DeskTests : GameTest
     {
         Found("key_dialogues", "rXSb2l8Z2Ag:1", "iW37H8IZ2Ag:1");
         var host = Continue();
-        Run(host, "click PlugUSB", "wait 2", "click Call Krut Mendel", "wait 8", "click NotepadToggle", "wait 3");
+        Run(host, "drag case0 USBSlot", "wait 2", "click Call Krut Mendel", "wait 8", "click NotepadToggle", "wait 3");
         Assert.Contains("-Events of the Incident Day", host.ShownTexts());
         Assert.Contains("-The Night Shift", host.ShownTexts());
 

@@ -74,21 +74,23 @@ public class MenuTests : GameTest
     [Fact]
     public void TheLoadPageRestoresASavedCopyOverTheGameAndStartsAgain()
     {
-        Config("lang:en", "CurrentTutorialStep:46", "StartedCase:2", "FinishedCase:2");
+        Config("lang:en", "CurrentTutorialStep:46", "StartedCase:3", "FinishedCase:3");
         File.WriteAllText(Path.Combine(Globals.appUserDataPath, "deck.txt"), "later progress");
         Directory.CreateDirectory(Globals.appConfigPath + "-Rosie/userdata");
         File.WriteAllText(Path.Combine(Globals.appConfigPath + "-Rosie", Globals.appConfigFileName), "lang:en\nStartedCase:2\nFinishedCase:1\n");
+        Directory.CreateDirectory(Globals.appConfigPath + "-Ruby/userdata");
+        File.WriteAllText(Path.Combine(Globals.appConfigPath + "-Ruby", Globals.appConfigFileName), "lang:en\nStartedCase:3\nFinishedCase:2\n");
         var host = Boot();
         var firstMain = Object.FindObjectOfType<MainController>();
 
         host.Execute("click Load");
         Assert.Contains("The Second Case(Client:Second Client)", host.ShownTexts());
-        host.Execute("click Restore");
+        host.Execute("click Restore2");
         host.Execute("wait 1");
         host.Execute("click Yes");
         host.Execute("wait 4");
 
-        Assert.Equal("1", ConfigValue("FinishedCase"));
+        Assert.Equal("2", ConfigValue("FinishedCase"));
         Assert.False(File.Exists(Path.Combine(Globals.appUserDataPath, "deck.txt")));
         Assert.False(firstMain);
         Assert.NotNull(Object.FindObjectOfType<MainController>());
@@ -106,7 +108,8 @@ public class MenuTests : GameTest
     [Fact]
     public void ANewGameInstallsTheCharacterOpensTheDesktopAndStartsTheClock()
     {
-        NewGame("click Portrait2", "click Next", "type CharacterName Ada Stone", "click Orator", "click Next", "click Academics", "click Next");
+        // Install stays off until the name has two letters.
+        NewGame("click Portrait2", "click Next", "click Install", "type CharacterName Ada Stone", "click Orator", "click Next", "click Academics", "click Next");
 
         Assert.Equal("Ada Stone", TXTReader.GetLineValue(Globals.appUserDataPath, Globals.characterSheetFileName, "charactername"));
         Assert.Equal("5", TXTReader.GetLineValue(Globals.appUserDataPath, Globals.characterSheetFileName, "charisma"));
@@ -115,6 +118,7 @@ public class MenuTests : GameTest
         var main = Object.FindObjectOfType<MainController>();
         Assert.True(main.OSScreen.activeInHierarchy);
         Assert.True(main.GetComponent<TimeManagement>().enabled);
+        Assert.Empty(Exceptions);
     }
 
     [Fact]
@@ -137,14 +141,18 @@ public class MenuTests : GameTest
     {
         var host = NewGame("click Portrait0", "type CharacterName Ada Stone", "click Detective", "click Elites");
         var main = Object.FindObjectOfType<MainController>();
+        host.Execute("wait 6");
 
         host.Execute("click MenuButton");
         Assert.Equal(0f, Time.timeScale);
         Assert.True(main.menu.activeSelf);
+        // Paused, the desk takes no click (the phone's tap would move the tutorial on); the menu's own buttons do.
+        host.Execute("click TapPhone");
         host.Execute("click Continue");
-        host.Execute("wait 1");
+        host.Execute("wait 2");
         Assert.Equal(1f, Time.timeScale);
         Assert.False(main.menu.activeSelf);
+        Assert.StartsWith("I'm N.E.C.T.A.R", PhoneUIController.self.speechText.text);
 
         host.Execute("click MenuButton");
         host.Execute("click QuitToMenu");
