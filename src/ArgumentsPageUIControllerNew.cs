@@ -342,8 +342,6 @@ public class ArgumentsPageUIControllerNew : MonoBehaviourWait
                 // decide which buttons to enable.
                 item.Value.text = "> [" + originalArgEntity.dialogueTitle + "] " + argVarEntity.textVariations [0] + "\n";
                 item.Value.GetComponent<TextShuffler> ().enabled = true;
-                // The variationIndex is always passed as 0 from every variation button, so the
-                // hexagon blend does not change with the chosen wording.
                 AssignMoralValues (originalArgEntity, argVarEntity, 0);
                 argVarStateEntity.buttonVariationState = VariationState.FOCUS;
                 MakeVariationButtonSelected (DefaultButton, false);
@@ -380,7 +378,7 @@ public class ArgumentsPageUIControllerNew : MonoBehaviourWait
                 item.Value.GetComponent<TextShuffler> ().enabled = false;
                 item.Value.text = "> [" + originalArgEntity.dialogueTitle + "] " + originalArgEntity.dialogueDescription + "\n";
                 item.Value.GetComponent<TextShuffler> ().enabled = true;
-                AssignMoralValues (originalArgEntity, argVarEntity, 0);
+                AssignMoralValues (originalArgEntity);
                 argVarStateEntity.buttonVariationState = VariationState.DEFAULT;
                 MakeVariationButtonSelected (DefaultButton, true);
                 MakeVariationButtonSelected (SpinButton, false);
@@ -405,7 +403,7 @@ public class ArgumentsPageUIControllerNew : MonoBehaviourWait
                 item.Value.GetComponent<TextShuffler> ().enabled = false;
                 item.Value.text = "> [" + originalArgEntity.dialogueTitle + "] " + argVarEntity.textVariations [1] + "\n";
                 item.Value.GetComponent<TextShuffler> ().enabled = true;
-                AssignMoralValues (originalArgEntity, argVarEntity, 0);
+                AssignMoralValues (originalArgEntity, argVarEntity, 1);
                 argVarStateEntity.buttonVariationState = VariationState.SPIN;
                 MakeVariationButtonSelected (DefaultButton, false);
                 MakeVariationButtonSelected (SpinButton, true);
@@ -430,7 +428,7 @@ public class ArgumentsPageUIControllerNew : MonoBehaviourWait
                 item.Value.GetComponent<TextShuffler> ().enabled = false;
                 item.Value.text = "> [" + originalArgEntity.dialogueTitle + "] " + argVarEntity.textVariations [2] + "\n";
                 item.Value.GetComponent<TextShuffler> ().enabled = true;
-                AssignMoralValues (originalArgEntity, argVarEntity, 0);
+                AssignMoralValues (originalArgEntity, argVarEntity, 2);
                 argVarStateEntity.buttonVariationState = VariationState.SLANT;
                 MakeVariationButtonSelected (DefaultButton, false);
                 MakeVariationButtonSelected (SpinButton, false);
@@ -454,7 +452,7 @@ public class ArgumentsPageUIControllerNew : MonoBehaviourWait
                 item.Value.GetComponent<TextShuffler> ().enabled = false;
                 item.Value.text = "> [" + originalArgEntity.dialogueTitle + "] " + argVarEntity.textVariations [3] + "\n";
                 item.Value.GetComponent<TextShuffler> ().enabled = true;
-                AssignMoralValues (originalArgEntity, argVarEntity, 0);
+                AssignMoralValues (originalArgEntity, argVarEntity, 3);
                 argVarStateEntity.buttonVariationState = VariationState.DRAMATISE;
                 MakeVariationButtonSelected (DefaultButton, false);
                 MakeVariationButtonSelected (SpinButton, false);
@@ -750,6 +748,7 @@ public class ArgumentsPageUIControllerNew : MonoBehaviourWait
         // from a clean record.
         cSheet.latestStatCheckPoints.Clear ();
         cSheet.latestContactCheckPoints.Clear ();
+        cSheet.latestStatIncreases.Clear ();
         // isStudying is static and is cleared only when the wait at the end finishes.
         isStudying = true;
         PostProcessTweener.StudyTweener (delegate {
@@ -845,6 +844,9 @@ public class ArgumentsPageUIControllerNew : MonoBehaviourWait
                     }
                 }
 
+                if (cSheet.latestStatIncreases.Count > 0) {
+                    notificationUIController.CreateStatNotifications (cSheet.latestStatIncreases);
+                }
                 if (foundArg != null) {
                     var newWness = currentCase.currentCaseEntity.Dialogues.FindAll (x => foundArg.allows.Contains (x.uniqueName) && x.dialogueType == "potentialWitness");
                     if (newWness != null) {

@@ -504,7 +504,17 @@ public class HexagonUIController : MonoBehaviourWait
                     selectedStatIndex = -1;
 
                     // Resets the jury prediction readouts to zero for the next argument.
-                    cController.ResetProbabilityTexts();
+                    courtroomUIController.JuryAgreeProbability.text = "%0";
+                    courtroomUIController.JuryConvertProbability.text = "%0";
+
+                    courtroomUIController.JuryGWRange.text = "[-0.0,+0.0]";
+                    courtroomUIController.Minus3Prob.text = "%0";
+                    courtroomUIController.Minus2Prob.text = "%0";
+                    courtroomUIController.Minus1Prob.text = "%0";
+                    courtroomUIController.ZeroProb.text = "%0";
+                    courtroomUIController.OneProb.text = "%0";
+                    courtroomUIController.TwoProb.text = "%0";
+                    courtroomUIController.ThreeProb.text = "%0";
                     cController.isWitnessSpeechInterrupted = false;
                 });
             }

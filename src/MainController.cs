@@ -430,6 +430,8 @@ public class MainController : MonoBehaviourWait
 
     public void QuitToMenu()
     {
+        // timeScale survives a scene load: the pause menu's 0 would leave the title paused.
+        Time.timeScale = 1f;
         SceneManager.LoadSceneAsync(0);
     }
 

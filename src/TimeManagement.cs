@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// The in-game clock, on MainController's GameObject. MainController.OpenLandingPage enables it
-/// when a game starts or continues. It starts when the first case mail arrives, and it moves only
+/// when a game starts or continues. It starts on the morning of the first case mail, and it moves only
 /// when the player spends time: reading in calls, stat-checked tasks, studying, fast-forward and
 /// the day between two cases all go through AddMinutes. Every change is saved at once to
 /// appConfig.txt, so a continued game and the backups made after a case keep the clock.
@@ -13,10 +13,11 @@ using UnityEngine;
 public class TimeManagement : MonoBehaviour
 {
     /// <summary>
-    /// The arrival of the first case mail, which TutorialController.Step0 dates "03/13/2279 08:52".
-    /// The mail has to count as arrived when the tutorial starts.
+    /// The start of the player's first day, after the first case mail, which TutorialController.Step0
+    /// dates "03/13/2279 08:52": that mail has arrived when the tutorial starts, and a mail sent
+    /// before the clock has moved is still newer than it.
     /// </summary>
-    private static readonly DateTime StartDate = DateTime.ParseExact("03/13/2279 08:52", "MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture);
+    private static readonly DateTime StartDate = DateTime.ParseExact("03/13/2279 09:00", "MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture);
 
     /// <summary>
     /// The clock is saved as the number of minutes spent since StartDate. TXTReader splits a line at

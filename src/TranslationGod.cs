@@ -112,7 +112,7 @@ public class TranslationGod : MonoBehaviour
 
 
         string webLines_raw = IOHelper.GetFileString(web_source_txt_folder.text, web_source_txt_file.text);
-        string[] WebLines = webLines_raw.Split('\n');
+        string[] WebLines = webLines_raw.TrimEnd('\n').Split('\n');
 
 
         // The loop yields once per exported row, so a large file takes at least one frame per row.
@@ -699,7 +699,7 @@ public class TranslationGod : MonoBehaviour
 
 
         string raw = IOHelper.GetFileString(translationSourceDirectoryPath.text, translationSourceFilename.text);
-        string[] lines = raw.Split('\n');
+        string[] lines = raw.TrimEnd('\n').Split('\n');
 
         // These indices are reset here, so each run starts filling from the first highlight and
         // the first case result.

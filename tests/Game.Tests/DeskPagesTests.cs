@@ -20,7 +20,9 @@ public class DeskPagesTests : GameTest
     [Fact]
     public void StudyingAGroupFindsItsNextArgumentAndAVariationRecoloursTheHexagon()
     {
-        SavedCase();
+        // Clean Tests asks for intelligence 1 with a bonus of 5: the roll always passes and raises the stat.
+        SavedCase(change: c => c.Arguments.Find(a => a.uniqueName == CleanTests).statCheckRuleGroupBindings.StatCheckRuleGroups[0].StatChecks
+            .Add(new StatCheckRuleEntity { stat = "INTEL", minVal = 1, modifier = 5 }));
         var host = Continue();
         var page = Object.FindObjectOfType<ArgumentsPageUIControllerNew>();
 
@@ -30,9 +32,10 @@ public class DeskPagesTests : GameTest
 
         Assert.Contains(CleanTests + ":2", File.ReadAllLines(CaseFile("-arguments_found.txt")));
         Assert.Contains("[Argument Extracted]", host.ShownTexts());
+        Assert.Contains(Object.FindObjectsOfType<NotificationItemControllerNew>(), n => n.CurrentPosition == 0 && n.titleText.text == "Intelligence Improved");
         // The tablet's first speech is typed out whole and stays up a while.
         host.Execute("wait 4");
-        Assert.Contains("After 0 minutes  of work, you have found the argument: [ Clean Tests ]. It's under Quality of Life", host.ShownTexts());
+        Assert.Contains("After 30 minutes  of work, you have found the argument: [ Clean Tests ]. It's under Quality of Life", host.ShownTexts());
 
         host.Execute("wait 26");
         host.Execute("click Argument2");
@@ -41,10 +44,17 @@ public class DeskPagesTests : GameTest
         host.Execute("click SpinVariation");
         host.Execute("wait 2");
 
-        // Clean Tests: care 0.1 from the palette's first green, then blended with its variation (+0).
+        // Clean Tests: care 0.1 from the palette's first green, then blended with Spin's variation
+        // (+0); fairness 0.3 with Spin's +0.1 (Focus's would be +0.2).
         Assert.NotEqual(palette, page.careHexagon.color);
         Same(Color.Lerp(page.hexagonRed, page.hexagonGreen, 0.1f + 0.5f), page.careHexagon.color);
+        Same(Color.Lerp(page.hexagonRed, page.hexagonGreen, (0.3f + 0.1f + 1f) / 2f), page.fairnessHexagon.color);
         Assert.Contains("> [Clean Tests] Careful pilots do not fly recklessly; the tests prove his habits.\n", host.ShownTexts());
+
+        // Default shows the argument's own values from the palette: fairness 0.3 is its second green.
+        host.Execute("click DefaultVariation");
+        host.Execute("wait 2");
+        Same(page.hexagonUIController.hexagonGreens[1], page.fairnessHexagon.color);
         Assert.True(Exceptions.Count == 0, string.Join("\n", Exceptions));
     }
 

@@ -72,9 +72,11 @@ public class DeskTests : GameTest
         Assert.Equal(4, tutorial.CurrentTutorialStep);
         Assert.False(Named("case_brief").GetComponent<Button>().interactable);
 
-        // The client's call: the highlighted answers, a note, the friend's mail, the intelligence answer.
+        // The client's call: the highlighted answers, a note, the friend's mail (the newest, it opens), the intelligence answer.
         Run(host, "click Call Krut Mendel", "wait 8", "key Alpha1", "wait 8", "key Alpha1", "wait 12", "key Alpha1", "wait 8", "key Alpha1", "wait 8",
-            "key Alpha1", "wait 20", "click Note1", "wait 12", "click Mail", "wait 10", "click Calls", "wait 3", "key Alpha2", "wait 12");
+            "key Alpha1", "wait 20", "click Note1", "wait 12", "click Mail", "wait 10");
+        Assert.Contains(host.ShownTexts(), t => t.StartsWith("The market board is talking."));
+        Run(host, "click Calls", "wait 3", "key Alpha2", "wait 12");
         Assert.Equal(17, tutorial.CurrentTutorialStep);
 
         // The profile, two more answers that find arguments, and the arguments page.
@@ -165,7 +167,7 @@ public class DeskTests : GameTest
     public void AMailArrivesOnceTheClockReachesItsTime()
     {
         Mails("{\"caseName\":\"case0\",\"entityUniqueID\":\"h8FgNpbZ2Ag\",\"arrivedAt\":\"03/13/2279 09:30\",\"isRead\":false}");
-        var host = Continue("SpentMinutes:37");
+        var host = Continue("SpentMinutes:29");
         var mail = Scene<MailController>();
         var clock = Scene<MainController>().GetComponent<TimeManagement>();
 
@@ -228,8 +230,9 @@ public class DeskTests : GameTest
         Assert.Equal(new[] { "rXSb2l8Z2Ag", "iW37H8IZ2Ag" }, Keys("key_dialogues"));
         Assert.Contains("h8FgNpbZ2Ag", File.ReadAllText(Path.Combine(Globals.appUserDataPath, "mail.txt")));
 
-        // A topic logged before asks again; its intelligence answer passes and raises the stat.
+        // A topic logged before asks again; its intelligence answer passes, raises the stat and posts the gain.
         Run(host, "click Topic1", "wait 12", "key Alpha2", "wait 8");
+        Assert.Contains(Object.FindObjectsOfType<NotificationItemControllerNew>(), n => n.CurrentPosition == 0 && n.titleText.text == "Intelligence Improved");
         Assert.Contains("The crash was logged at 23:52, twelve minutes after Krut's last drop.", host.ShownTexts());
         Assert.Equal("5.1", TXTReader.GetLineValue(Globals.appUserDataPath, Globals.characterSheetFileName, "intelligence"));
 

@@ -126,14 +126,14 @@ public class MenuTests : GameTest
     {
         var host = NewGame("click Portrait0", "type CharacterName Ada Stone", "click Detective", "click Elites");
         var main = Object.FindObjectOfType<MainController>();
-        Assert.Equal("1 day 0 hour 8 minutes", main.currentCase.GetRemainingTime());
+        Assert.Equal("1 day 0 hour 0 minute", main.currentCase.GetRemainingTime());
 
         main.GetComponent<TimeManagement>().AddMinutes(90);
 
-        Assert.Equal("0 day 22 hours 38 minutes", main.currentCase.GetRemainingTime());
+        Assert.Equal("0 day 22 hours 30 minutes", main.currentCase.GetRemainingTime());
         main.GetComponent<TimeManagement>().enabled = false;
         main.GetComponent<TimeManagement>().enabled = true;
-        Assert.Equal(new System.DateTime(2279, 3, 13, 10, 22, 0), main.GetComponent<TimeManagement>().CurrentDate);
+        Assert.Equal(new System.DateTime(2279, 3, 13, 10, 30, 0), main.GetComponent<TimeManagement>().CurrentDate);
     }
 
     [Fact]
@@ -158,6 +158,9 @@ public class MenuTests : GameTest
         host.Execute("click QuitToMenu");
         Assert.False(main);
         Assert.False(Object.FindObjectOfType<MainController>().gameStarted);
+        // The title runs again: its intro fades to the menu.
+        host.Execute("wait 5");
+        Assert.False(Object.FindObjectOfType<MainController>().intro.activeSelf);
 
         host.Execute("click Quit");
         Assert.True(host.QuitRequested);

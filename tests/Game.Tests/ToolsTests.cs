@@ -42,9 +42,9 @@ public class ToolsTests : GameTest
     static CaseEntity ShippedCase0() =>
         JsonUtility.FromJson<CaseEntity>(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "cases", "en", "case0.txt")));
 
-    /// <summary>A translated web sheet: type, key, note, updated, English, Chinese, Japanese, proofread.</summary>
+    /// <summary>A translated web sheet (type, key, note, updated, English, Chinese, Japanese, proofread), ending in a line break as text files do.</summary>
     static void WebSheet(params string[] rows) =>
-        File.WriteAllText(Path.Combine(ExportPath, "web.txt"), string.Join("\n", new[] { "Type$Key$Note$Updated$English$Chinese$Japanese$Proof" }.Concat(rows)));
+        File.WriteAllText(Path.Combine(ExportPath, "web.txt"), string.Join("\n", new[] { "Type$Key$Note$Updated$English$Chinese$Japanese$Proof" }.Concat(rows)) + "\n");
 
     [Fact]
     public void TheToolExportsCombinesAndImportsATranslatedSheet()
