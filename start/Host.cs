@@ -134,7 +134,7 @@ public class Host
         var over = Find(target);
         if (dragged == null || over == null || !Reachable(dragged.transform))
         {
-            Console.WriteLine("No active object " + (dragged == null ? name : target));
+            Console.WriteLine("No active object " + (dragged == null || !Reachable(dragged.transform) ? name : target));
             return;
         }
         Input.mousePosition = dragged.transform.position;

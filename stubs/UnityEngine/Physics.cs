@@ -1,5 +1,5 @@
 // Stand-in for Unity's colliders, rays and ray casts. There is no physics simulation: colliders keep
-// their settings (nothing sends trigger messages; the host sends OnTriggerEnter2D itself), a 2D box
+// their settings (nothing sends trigger messages; the host sends OnTriggerEnter2D/Exit2D itself), a 2D box
 // answers ClosestPoint from its shape, and a 3D ray cast hits nothing, as nothing in this game has
 // 3D geometry.
 namespace UnityEngine

@@ -26,7 +26,10 @@ public class DeskPagesTests : GameTest
         var host = Continue();
         var page = Object.FindObjectOfType<ArgumentsPageUIControllerNew>();
 
+        // Another group's lines go before the new ones are named by their place.
+        host.Execute("click ArgumentGroup1");
         host.Execute("click ArgumentGroup2");
+        Assert.Contains(page.ArgumentParent.Cast<Transform>(), line => line.name == "Argument1" && line.GetComponent<UnityEngine.UI.Text>().text.Contains("[No Priors]"));
         host.Execute("click Study");
         host.Execute("wait 13");
 
