@@ -50,6 +50,7 @@ public class ArgumentsPageUIController : MonoBehaviour
             cSheet.tManagement = tManagement;
             cSheet.currentCase = currentCase;
         }
+        StudyButton.interactable = true;
         GenerateArguments();
     }
 
@@ -142,7 +143,7 @@ public class ArgumentsPageUIController : MonoBehaviour
                 {
                     DialogueItemEntity foundArg = currentCase.currentCaseEntity.Arguments.Find(x => x.uniqueName == uniqueArgumentName);
 
-                    if (foundIndex == 0)
+                    if (foundIndex == 0 && index == groupID)
                     {
                         string argTitle = currentCase.FindArgumentTitle(foundArg);
                         argumentTitle.text = argTitle ;
