@@ -38,7 +38,7 @@ public class AttorneyLoadingText : MonoBehaviour
             {
                 phone.SetActive(true);
             }
-            else if(i < 10 && UnityEngine.Random.Range(0,2) == 0)
+            else if(i < 9 && UnityEngine.Random.Range(0,2) == 0)
             {
                 i++;
             }
