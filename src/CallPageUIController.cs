@@ -70,9 +70,14 @@ public class CallPageUIController : MonoBehaviourWait
             else
             {
                 Debug.Log("Subject name:" + subject.characterName);
-                // Find returns null when the subject has no potentialWitness start, and the next
-                // line then throws.
+                // Find returns null when the subject has no potentialWitness start, and no
+                // dialogue is then started.
                 startingDialogue = currentCaseController.currentCaseEntity.CaseDialogueStarts.Find(x => x.characterName == subject.characterName && x.dialogueType == "potentialWitness");
+            }
+
+            if (startingDialogue == null)
+            {
+                return;
             }
 
             if (startingDialogue.characterName == "Player Character")
