@@ -109,6 +109,7 @@ public class CallPanelUIController : MonoBehaviourWait
 	{
 		this.leaveButton.gameObject.SetActive(true);
 		this.leaveIncomingButton.gameObject.SetActive(false);
+		this.openIncomingButton.gameObject.SetActive(false);
 		this.isJudgeCall = false;
 		this.isIncoming = false;
 		this.avatar.sprite = avatarSprite;
