@@ -813,8 +813,8 @@ public class CharacterSheet
         else if(bindingType == "OR" && binResult != 0)
         {
             // With OR, group one is preferred. Group two's stats are raised only when group one
-            // did not score exactly 1.
-            if(bindingGroupOneResult == 1)
+            // scored 0.
+            if(bindingGroupOneResult > 0)
             {
                 if (type != EStatCheckType.OnlyMinMax)
                 {
@@ -824,9 +824,9 @@ public class CharacterSheet
                     }
                 }
             }
-            // The bindingGroupOneResult != 1 guard keeps group two's stats from being raised as
+            // The bindingGroupOneResult == 0 guard keeps group two's stats from being raised as
             // well as group one's in the same OR.
-            if(bindingGroupTwoResult == 1 && bindingGroupOneResult != 1)
+            if(bindingGroupTwoResult > 0 && bindingGroupOneResult == 0)
             {
                 if (type != EStatCheckType.OnlyMinMax)
                 {
