@@ -531,16 +531,17 @@ public class ContactsLevelUpUIController : MonoBehaviourWait {
         TimeManagement time = this.mailController.mainController.GetComponent<TimeManagement>(); ;
         time.AddMinutes(60 * 24);
         DialogueItemEntity caseMail = this.nextCaseController.GetCaseMail();
-        // A null mail is only logged, and the next line's uniqueName access then throws.
+        // A null mail is only logged, and no new mail is added.
         if (caseMail == null) {
             Debug.Log("Case mail is null");
-        }
+        } else {
         MailEntity newMail = new MailEntity();
         newMail.caseName = this.nextCaseController.CurrentCaseFileName;
         newMail.entityUniqueID = caseMail.uniqueName;
         newMail.isRead = false;
         newMail.arrivedAt = time.CurrentDate.ToString("MM/dd/yyyy HH:mm");
         this.mailController.AddNewMail(newMail);
+        }
         time.AddMinutes(60 * 2);
         // This reads the file that AddNewMail is expected to have written. Otherwise the new mail
         // would be missing from the rewritten mailbox.
@@ -569,6 +570,7 @@ public class ContactsLevelUpUIController : MonoBehaviourWait {
     /// </summary>
     public void CopyFilesRecursively(string sourcePath, string targetPath) {
         //Now Create all of the directories
+        Directory.CreateDirectory(targetPath);
         foreach (string dirPath in Directory.GetDirectories(sourcePath, "*", SearchOption.AllDirectories)) {
             Directory.CreateDirectory(dirPath.Replace(sourcePath, targetPath));
         }
