@@ -195,6 +195,7 @@ public class CourtroomArgumentsUIController : MonoBehaviourWait
         }
         else//Eğer Hiç Argüman da Yoksa!
         {
+            UIHelper.DestroyChildsOf(ArgumentsGroupParent);
             var argGOBJ = Instantiate(ArgumentGroupItem, ArgumentsGroupParent);
 
             int indexNo = 665;
@@ -661,7 +662,7 @@ public class CourtroomArgumentsUIController : MonoBehaviourWait
 
         Debug.Log(d.uniqueName);
         // If the argument has no variation entry or too few texts, the exception is caught and
-        // logged, and the flags checked before the failure keep the value true.
+        // logged, and every variation flag is set to false.
         try
         {
             if (argVarEntitity.textVariations[(int)VariationState.FOCUS].Trim() == "") Focus = false;
@@ -672,6 +673,7 @@ public class CourtroomArgumentsUIController : MonoBehaviourWait
         catch
         {
             Debug.Log("Variation Lost:" + d.uniqueName);
+            Focus = Spin = Slant = Dramatise = false;
         }
         var tempItemUniqueName = d.uniqueName;
         var createdButton = courtroomController.GetComponent<ChatUIController>().CreateAnswerItem(currentArgument, actions: delegate { });
@@ -918,6 +920,7 @@ public class CourtroomArgumentsUIController : MonoBehaviourWait
 
                     //Actions
                     HexagonUIController.isLocked = false;
+                    SelectedArgButton = argumentItem.GetComponent<Button>();
                     currentArgumentUniqueName = uniqueName;
                     
                     selectedArgEntity = currentArgument;
@@ -982,6 +985,7 @@ public class CourtroomArgumentsUIController : MonoBehaviourWait
 
                        //Actions
                        HexagonUIController.isLocked = false;
+                        SelectedArgButton = argumentItem.GetComponent<Button>();
                         currentArgumentUniqueName = uniqueName;
 
                         selectedArgEntity = currentArgument;
