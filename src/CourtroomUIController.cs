@@ -516,17 +516,20 @@ public class CourtroomUIController : MonoBehaviourWait
                 }
 
                 // In the enemy branch the fade is fixed at 0.25 s and hideSpeed is ignored.
-                // onHideComplete runs once per button after 0.36 s, so with no buttons it never
-                // runs and with three it runs three times.
+                // Each button is deactivated after 0.36 s.
                 Wait(0.36f, () =>
                 {
                     button.gameObject.SetActive(false);
-
-                    if (onHideComplete != null)
-                        onHideComplete();
                 });
 
             }
+
+            // In the enemy branch onHideComplete fires once after 0.36 s, even with an empty list.
+            Wait(0.36f, () =>
+            {
+                if (onHideComplete != null)
+                    onHideComplete();
+            });
         }
 
         actionBarRevealed = false;
