@@ -503,7 +503,7 @@ public class CurrentCaseController : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the first start entry decides the result: for mail, the dialogue named by its first
+    /// The first client dialogue start decides the result: for mail, the dialogue named by its first
     /// default; otherwise that start entry itself.
     /// </summary>
     public DialogueItemEntity GetClientCallFirstDialogue()
@@ -514,7 +514,7 @@ public class CurrentCaseController : MonoBehaviour
             {
                 return currentCaseEntity.Dialogues.Find(x => x.uniqueName == d.defaultDialogues[0]);
             }
-            else
+            else if (d.dialogueType == "clientDialogue")
             {
                 return d;
             }
