@@ -87,7 +87,7 @@ namespace ELVAVAN
         {
             // The old occupant moves to the dragged item's starting slot before droppedObj is
             // looked up again.
-            if (droppedObj != null && swapObjects)
+            if (droppedObj != null && droppedObj.transform.IsChildOf(transform) && swapObjects)
             {
                 SwapObjects();
             }

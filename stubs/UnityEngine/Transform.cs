@@ -75,6 +75,14 @@ namespace UnityEngine
 
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
+        /// <summary>True for the transform itself and for any of its descendants.</summary>
+        public bool IsChildOf(Transform parent)
+        {
+            for (var t = this; t != null; t = t.parentTransform)
+                if (t == parent) return true;
+            return false;
+        }
+
         public Transform Find(string path)
         {
             var current = this;
