@@ -180,6 +180,9 @@ namespace ELVAVAN
 
 			}
 
+			if (AfterStopHighlight != null)
+				AfterStopHighlight.Invoke();
+
 		}
 
 		
