@@ -10,7 +10,7 @@ public class FFIconSetter : MonoBehaviour
 
     private void OnEnable()
     {
-        // Relies on FastForwardTweenController.instance, which is set in that controller's Start.
+        // FastForwardTweenController.instance is set in that controller's Start, or found on first use.
         FastForwardTweenController.SetFFs(ff1, ff2);
     }
 }

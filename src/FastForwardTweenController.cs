@@ -38,6 +38,11 @@ public class FastForwardTweenController : MonoBehaviour
     /// </summary>
     public static void SetFFs(Image ff1, Image ff2)
     {
+        if (instance == null)
+        {
+            instance = FindObjectOfType<FastForwardTweenController>();
+        }
+
         bool isPlaying = false;
         
         // if is currently active, disable it
