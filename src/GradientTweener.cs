@@ -539,6 +539,7 @@ public class GradientTweener : MonoBehaviourWait {
                         if (minDiff > leftRightDiff) {
                             minDiff = leftRightDiff;
                             minIndex = j;
+                            swap = false;
                             
                         }
                     }
@@ -615,6 +616,7 @@ public class GradientTweener : MonoBehaviourWait {
 
                         minDiff = clockWiseDiffPower;
                         minIndex = (i + 1 + j) % 4;
+                        swap = false;
                     }
                 }
                 if (counterClockWiseDiffPower <= 0) {
