@@ -8,7 +8,11 @@ public class Image2SpriteHelper : MonoBehaviour
     {
         // Load a PNG or JPG image from disk to a Texture2D, assign this texture to a new sprite and return its reference
         Texture2D tex = LoadTexture(FilePath);
-        // Expects LoadTexture to succeed; it returns null for a missing or undecodable file. The
+        if (tex == null)
+        {
+            return null;
+        }
+        // LoadTexture returns null for a missing or undecodable file, and so does this method. The
         // pivot sits at the bottom-left corner.
         return Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(0, 0), PixelsPerUnit);
     }
