@@ -113,13 +113,15 @@ public class JurorTweenController : MonoBehaviourWait
     {
         int count = 0;
 
-        // Counts the other jurors whose cumulative goodwill is at or below this juror's, which
-        // gives a 0..11 place with the lowest at 0. Ties give both jurors the same place, so their
-        // portraits end up at the same slot.
+        // Counts the other jurors whose cumulative goodwill is below this juror's, or equal with a
+        // lower index, which gives a 0..11 place with the lowest at 0. Ties are ordered by index,
+        // so every portrait gets its own slot.
         for (var i = 0; i < 12; i++)
-            if (cCalculations.JuryCumulativeTotalGWs[index] >=
+            if (cCalculations.JuryCumulativeTotalGWs[index] >
                 cCalculations.JuryCumulativeTotalGWs[i]
-                && i != index)
+                || (cCalculations.JuryCumulativeTotalGWs[index] ==
+                cCalculations.JuryCumulativeTotalGWs[i]
+                && i < index))
                 count++;
 
         return count;
