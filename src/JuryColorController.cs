@@ -732,6 +732,7 @@ public class JuryColorController : MonoBehaviour
             }
             else 
             {
+                ResetClick();
                 juryClickState = JURY_CLICK_STATE.HAWK_EYE_ALLY;
 
                 if (bgTweenBase != null)
@@ -786,6 +787,7 @@ public class JuryColorController : MonoBehaviour
             }
             else
             {
+                ResetClick();
                 juryClickState = JURY_CLICK_STATE.ALLY;
 
                 if (bgTweenBase != null)
@@ -839,6 +841,7 @@ public class JuryColorController : MonoBehaviour
             }
             else
             {
+                ResetClick();
                 juryClickState = JURY_CLICK_STATE.HAWK_EYE_ENEMY;
 
                 if (bgTweenBase != null)
@@ -892,6 +895,7 @@ public class JuryColorController : MonoBehaviour
             }
             else
             {
+                ResetClick();
                 juryClickState = JURY_CLICK_STATE.ENEMY;
 
                 if (bgTweenBase != null)
@@ -939,6 +943,7 @@ public class JuryColorController : MonoBehaviour
             }
             else
             {
+                ResetClick();
                 juryClickState = JURY_CLICK_STATE.SHAMING;
 
                 if (bgTweenBase != null)
@@ -1021,6 +1026,7 @@ public class JuryColorController : MonoBehaviour
             }
             else
             {
+                ResetClick();
                 juryClickState = JURY_CLICK_STATE.FOSTER;
 
                 if (bgTweenBase != null)
@@ -1137,6 +1143,7 @@ public class JuryColorController : MonoBehaviour
             }
             else
             {
+                ResetClick();
                 juryClickState = JURY_CLICK_STATE.POLARIZATION;
 
                 if (bgTweenBase != null)
@@ -1275,6 +1282,7 @@ public class JuryColorController : MonoBehaviour
             }
             else
             {
+                ResetClick();
                 juryClickState = JURY_CLICK_STATE.LOBBY;
 
 
@@ -1368,6 +1376,7 @@ public class JuryColorController : MonoBehaviour
             }
             else
             {
+                ResetClick();
                 juryClickState = JURY_CLICK_STATE.CHARISMA;
                 if (bgTweenBase != null)
                 {
@@ -1416,6 +1425,7 @@ public class JuryColorController : MonoBehaviour
             }
             else
             {
+                ResetClick();
                 juryClickState = JURY_CLICK_STATE.INTEL;
 
                 if (bgTweenBase != null)
@@ -1466,6 +1476,7 @@ public class JuryColorController : MonoBehaviour
             }
             else
             {
+                ResetClick();
                 juryClickState = JURY_CLICK_STATE.ENDURANCE;
 
                 if (bgTweenBase != null)
@@ -1520,6 +1531,7 @@ public class JuryColorController : MonoBehaviour
             }
             else
             {
+                ResetClick();
                 juryClickState = JURY_CLICK_STATE.PHISHING;
 
                 WaveEffect eff = bgImg.GetComponentsInChildren<WaveEffect>(true)[0];
@@ -1568,6 +1580,7 @@ public class JuryColorController : MonoBehaviour
             }
             else
             {
+                ResetClick();
                 juryClickState = JURY_CLICK_STATE.BIG_DATA;
 
                 if (bgTweenBase != null)
@@ -1622,6 +1635,7 @@ public class JuryColorController : MonoBehaviour
             }
             else 
             {
+                ResetClick();
                 juryClickState = JURY_CLICK_STATE.HACK;
 
                 bgImg.GetComponentsInChildren<RandomizeDigits>(true)[0].gameObject.SetActive(true);
