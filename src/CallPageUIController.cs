@@ -329,7 +329,7 @@ public class CallPageUIController : MonoBehaviourWait
             m.caseName = currentCaseController.CurrentCaseFileName;
             m.entityUniqueID = d.uniqueName;
             m.isRead = false;
-            m.arrivedAt = mController.GetComponent<TimeManagement>().CurrentDate.AddMinutes(d.mailTime).ToString("MM/dd/yyyy HH:mm");
+            m.arrivedAt = mController.GetComponent<TimeManagement>().CurrentDate.AddMinutes(d.mailTime).ToString("MM/dd/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
             mailController.AddNewMail(m);
         }
 

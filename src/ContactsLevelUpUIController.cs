@@ -539,7 +539,7 @@ public class ContactsLevelUpUIController : MonoBehaviourWait {
         newMail.caseName = this.nextCaseController.CurrentCaseFileName;
         newMail.entityUniqueID = caseMail.uniqueName;
         newMail.isRead = false;
-        newMail.arrivedAt = time.CurrentDate.ToString("MM/dd/yyyy HH:mm");
+        newMail.arrivedAt = time.CurrentDate.ToString("MM/dd/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
         this.mailController.AddNewMail(newMail);
         }
         time.AddMinutes(60 * 2);

@@ -4,14 +4,14 @@ using UnityEngine;
 using System;
 /// <summary>
 /// Sorts mail newest first. arrivedAt must match "MM/dd/yyyy HH:mm" exactly, or ParseExact throws
-/// inside the sort. A null provider means the current culture is used.
+/// inside the sort. Dates are read in the invariant culture, as they are written.
 /// </summary>
 public class MailComparer : IComparer<MailEntity>
 {
     public int Compare(MailEntity x, MailEntity y)
     {
-        DateTime xTime = DateTime.ParseExact(x.arrivedAt, "MM/dd/yyyy HH:mm", null);
-        DateTime yTime = DateTime.ParseExact(y.arrivedAt, "MM/dd/yyyy HH:mm", null);
+        DateTime xTime = DateTime.ParseExact(x.arrivedAt, "MM/dd/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
+        DateTime yTime = DateTime.ParseExact(y.arrivedAt, "MM/dd/yyyy HH:mm", System.Globalization.CultureInfo.InvariantCulture);
         // Compare the times
         int result = DateTime.Compare(xTime, yTime);
 

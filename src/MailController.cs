@@ -3,6 +3,7 @@ using Pixelplacement;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -53,7 +54,7 @@ public class MailController : MonoBehaviourWait
         {
             // arrivedAt must match "MM/dd/yyyy HH:mm" exactly, or ParseExact throws and the whole
             // check stops.
-            DateTime arrivedTime = DateTime.ParseExact(mail.arrivedAt, "MM/dd/yyyy HH:mm", null);
+            DateTime arrivedTime = DateTime.ParseExact(mail.arrivedAt, "MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture);
             if (mail.isRead == false)
             {
                 Debug.Log(mail.entityUniqueID + " is not READ");
@@ -81,14 +82,15 @@ public class MailController : MonoBehaviourWait
         }
     }
     /// <summary>
-    /// A save file that exists but is empty or malformed is still handed to FromJson; only a
-    /// missing file gets a fresh empty mailbox.
+    /// A save file that exists but is malformed is still handed to FromJson; a missing or empty
+    /// file gets a fresh empty mailbox.
     /// </summary>
     private void CreateMailboxIfNotExists()
     {
         if (IOHelper.FileExists(Globals.appUserDataPath, Globals.mailsFileName))
         {
-            mailbox = JsonUtility.FromJson<MailsEntity>(IOHelper.GetFileString(Globals.appUserDataPath, Globals.mailsFileName));
+            string json = IOHelper.GetFileString(Globals.appUserDataPath, Globals.mailsFileName);
+            mailbox = string.IsNullOrWhiteSpace(json) ? new MailsEntity { mails = new List<MailEntity>() } : JsonUtility.FromJson<MailsEntity>(json);
             return;
         }
 
@@ -215,7 +217,7 @@ public class MailController : MonoBehaviourWait
         List<MailEntity> allMails = new List<MailEntity>();
         foreach (var mail in mailbox.mails)
         {
-            DateTime arrivedTime = DateTime.ParseExact(mail.arrivedAt, "MM/dd/yyyy HH:mm", null);
+            DateTime arrivedTime = DateTime.ParseExact(mail.arrivedAt, "MM/dd/yyyy HH:mm", CultureInfo.InvariantCulture);
 
             if (DateTime.Compare(arrivedTime, mainController.GetComponent<TimeManagement>().CurrentDate) <= 0)
                 allMails.Add(mail);

@@ -17,7 +17,7 @@ public class Host
 
     public Host()
     {
-        // The game writes and reads its dates in the current culture; saves are made in the invariant one.
+        // The game writes and reads its saves' numbers in the current culture; saves are made in the invariant one.
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Application.quitting += () => QuitRequested = true;
     }
