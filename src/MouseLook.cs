@@ -16,7 +16,7 @@ public class MouseLook : MonoBehaviour
         // Seeds the angles from the starting pose so the first frame does not snap to zero.
         Vector3 rot = transform.localRotation.eulerAngles;
         rotY = rot.y;
-        rotX = rot.x;
+        rotX = Mathf.DeltaAngle(0f, rot.x);
     }
 
     // Update is called once per frame
