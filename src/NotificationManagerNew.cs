@@ -71,6 +71,9 @@ public class NotificationManagerNew : MonoBehaviourWait
             }
         }
 
+        if (item == null)
+            return;
+
         item.AssignValues(icon, Title, Message);
         item.CurrentPosition = QueueEnd;
         item.MoveLeft();
