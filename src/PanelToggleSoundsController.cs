@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The static methods use the instance registered in Start. The NS versions are instance methods,
-/// so inspector UnityEvents can bind them. Needs an AudioSource on this object.
+/// The static methods use the instance registered in Start, or found on first use. The NS versions
+/// are instance methods, so inspector UnityEvents can bind them. Needs an AudioSource on this object.
 /// </summary>
 public class PanelToggleSoundsController : MonoBehaviour
 {
@@ -20,13 +20,23 @@ public class PanelToggleSoundsController : MonoBehaviour
         aSource = GetComponent<AudioSource>();
     }
 
+    static void EnsureInstance()
+    {
+        if (self == null)
+            self = FindObjectOfType<PanelToggleSoundsController>();
+        if (self != null && self.aSource == null)
+            self.aSource = self.GetComponent<AudioSource>();
+    }
+
     public static void OpenPanelSound()
     {
+        EnsureInstance();
         self.aSource.PlayOneShot(self.PanelOpenClip);
     }
 
     public static void ClosePanelSound()
     {
+        EnsureInstance();
         self.aSource.PlayOneShot(self.PanelCloseClip);
     }
 
