@@ -158,6 +158,7 @@ public class SwipeTrail : MonoBehaviour
             else
             {
                 Destroy(currTrail.gameObject);
+                startingPoint = Vector3.zero;
             }
             drawingStarted = false;
         }
