@@ -25,6 +25,7 @@ public class TabletUIController : MonoBehaviourWait
     public Image speechImage;
 
     public static TabletUIController self;
+    private static int hideRequestId;
 
     private float currentCooldown;
     public float speechRefreshRate=0.2f;
@@ -129,12 +130,14 @@ public class TabletUIController : MonoBehaviourWait
         if (TabletUIController.self.tutorialController.CurrentTutorialStep >= 45)
         {
 
+            int hideRequest = ++hideRequestId;
             TabletUIController.self.NectarSpeechText.GetComponent<TypeWriterClassic>().OnWritingFinished.RemoveAllListeners();
             TabletUIController.self.NectarSpeechText.GetComponent<TypeWriterClassic>().OnWritingFinished.AddListener(() =>
             {
                 TabletUIController.self.Wait(fadeOutTime, () =>
                 {
-                    TabletUIController.NectarTabletHide();
+                    if (hideRequest == hideRequestId)
+                        TabletUIController.NectarTabletHide();
                 });
             });
         }
@@ -270,12 +273,14 @@ public class TabletUIController : MonoBehaviourWait
         if (TabletUIController.self.tutorialController.CurrentTutorialStep >= 45)
         {
 
+            int hideRequest = ++hideRequestId;
             TabletUIController.self.NectarSpeechText.GetComponent<TypeWriterClassic>().OnWritingFinished.RemoveAllListeners();
             TabletUIController.self.NectarSpeechText.GetComponent<TypeWriterClassic>().OnWritingFinished.AddListener(() =>
             {
                 TabletUIController.self.Wait(fadeOutTime, () =>
                 {
-                    TabletUIController.NectarTabletHide();
+                    if (hideRequest == hideRequestId)
+                        TabletUIController.NectarTabletHide();
                 });
             });
         }
