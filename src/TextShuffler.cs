@@ -44,6 +44,10 @@ public class TextShuffler : MonoBehaviour
 		// With shotOnce set, only the first enable runs the effect.
 		if (!shotOnce || !shoot)
 		{
+			if (finishAtOriginal != 0)
+			{
+				finishAt = finishAtOriginal;
+			}
 			if (finishAt == 0)
 			{
 				// When finishAt is 0, it defaults to one more than the reveal start (speed ×
@@ -66,6 +70,14 @@ public class TextShuffler : MonoBehaviour
 			{
 				shoot = true;
 			}
+		}
+	}
+
+	private void OnDisable()
+	{
+		if (originalText != null)
+		{
+			exampleText.text = new string(originalText);
 		}
 	}
 
