@@ -20,6 +20,7 @@ public class Try : MonoBehaviour
     {
         // The list is created once and reused on every click.
         RaycastResults = new List<RaycastResult>();//new一个list的对象  
+        m_Raycaster = GetComponent<GraphicRaycaster>();
     }
  
     void Update()
