@@ -134,9 +134,9 @@ public class TypeWriterClassic : MonoBehaviour
         {
             if (i == colorStart)
             {
-                // Substring takes a length, so colorEnd + 8 covers the whole closing tag only when
-                // colorStart is 0.
-                txt.text = story.Substring(colorStart, colorEnd + 8);
+                // Substring takes a length, so it is measured from colorStart to the end of the
+                // closing tag.
+                txt.text += story.Substring(colorStart, colorEnd + 8 - colorStart);
                 // Skips past the 8-character closing tag; the loop's i++ moves onto the next
                 // character.
                 i = colorEnd + 7;
@@ -268,8 +268,8 @@ public class TypeWriterClassic : MonoBehaviour
     public void SkipTypeWriting()
     {
         StopCoroutine("PlayText");
-        // Shows the raw story, tags included, and skips the additive colouring.
-        txt.text = story;
+        // Shows the raw story, tags included; additive mode wraps it in the additive colour.
+        txt.text = isAdditive ? "<color=" + AdditiveColorCode + ">" + story + "</color>" : story;
 
         // call end event
         if (!writingFinished)
