@@ -102,9 +102,9 @@ public class ZoomedDiskUIController : MonoBehaviour
         if (self.gameObject.activeSelf && Input.GetMouseButtonDown(0))
         {
             // Clicks toggle the details panel except during steps 30–31 and 34–41.
-            if(tController.CurrentTutorialStep <= 29 || tController.CurrentTutorialStep >= 32)
+            if(tController == null || tController.CurrentTutorialStep <= 29 || tController.CurrentTutorialStep >= 32)
             {
-                if(tController.CurrentTutorialStep <= 33 || tController.CurrentTutorialStep >= 42)
+                if(tController == null || tController.CurrentTutorialStep <= 33 || tController.CurrentTutorialStep >= 42)
                 {
                     if(panel.activeSelf)
                         panel.SetActive(false);
