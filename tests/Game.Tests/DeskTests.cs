@@ -98,6 +98,9 @@ public class DeskTests : GameTest
     [Fact]
     public void AGameSavedAfterTheTutorialResumesWithTheDeskFree()
     {
+        // The first launch leaves the mail file empty.
+        Directory.CreateDirectory(Globals.appUserDataPath);
+        File.WriteAllText(Path.Combine(Globals.appUserDataPath, "mail.txt"), "");
         var host = Continue();
         Run(host, "wait 3");
 
@@ -106,6 +109,8 @@ public class DeskTests : GameTest
         Assert.True(Scene<NavUIController>().CaseFileButton.interactable);
         Assert.Contains(phone.speechText.text, phone.NectarRandomTextsEN);
         Assert.Single(File.ReadAllLines(Path.Combine(Globals.appConfigPath, Globals.appConfigFileName)), l => l.StartsWith("CurrentTutorialStep"));
+        Assert.Empty(Scene<MailController>().mailbox.mails);
+        Assert.Empty(Exceptions);
     }
 
     [Fact]

@@ -44,5 +44,12 @@ public class EngineTests : GameTest
         PlayerLoop.Run(1f);
         Assert.Equal("Hello", go.GetComponent<Text>().text);
         Assert.Equal(1, finished);
+
+        // A colour block after the start is written whole where it stands.
+        go.SetActive(false);
+        go.GetComponent<Text>().text = "Say <color=#00C400>[End]</color> now";
+        go.SetActive(true);
+        PlayerLoop.Run(2f);
+        Assert.Equal("Say <color=#00C400>[End]</color> now", go.GetComponent<Text>().text);
     }
 }
