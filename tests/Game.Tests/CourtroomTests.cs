@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>The courtroom trial (job 16), played through the start's scene on the shipped case0.</summary>
+/// <summary>The courtroom trial, played through the start's scene on the shipped case0.</summary>
 public class CourtroomTests : GameTest
 {
     Host host;

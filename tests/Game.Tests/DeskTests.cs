@@ -55,7 +55,7 @@ public class DeskTests : GameTest
     /// <summary>The active object of that name, as the player sees it.</summary>
     static GameObject Named(string name) => Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == name)?.gameObject;
 
-    // ---- 7. The tutorial ----
+    // ---- The tutorial ----
 
     [Fact]
     public void ANewGamePlaysTheWholeTutorialAndSavesItsEnd()
@@ -146,7 +146,7 @@ public class DeskTests : GameTest
         Assert.Equal(new[] { false, true, false, false, false }, new[] { nav.CallScreen, nav.MailScreen, nav.CaseFilesScreen, nav.ProfileScreen, nav.ArgumentsScreen }.Select(s => s.activeSelf));
     }
 
-    // ---- 8. Mail ----
+    // ---- Mail ----
 
     [Fact]
     public void TheInboxListsTheMailThatHasArrivedAndOpeningItMarksItRead()
@@ -188,7 +188,7 @@ public class DeskTests : GameTest
         Assert.Equal(1, mail.mailContentParent.childCount);
     }
 
-    // ---- 9. Taking a case ----
+    // ---- Taking a case ----
 
     [Fact]
     public void PluggingTheCaseUsbCopiesTheCaseAndOpensItsContactsAndFiles()
@@ -216,7 +216,7 @@ public class DeskTests : GameTest
         Assert.Empty(Exceptions);
     }
 
-    // ---- 10. The phone ----
+    // ---- The phone ----
 
     [Fact]
     public void CallingTheClientAndAWitnessUnlocksEvidenceKeyDialoguesAndMail()
@@ -285,7 +285,7 @@ public class DeskTests : GameTest
         Assert.Contains("\"isPassed\":[1],\"GroupIDs\":[0],\"ObjectNames\":[\"10jgAEoZ2Ag\"],\"SubjectName\":\"3ooHmSwa2Ag\"", File.ReadAllText(Path.Combine(Cases, "case0-restricts.txt")));
     }
 
-    // ---- 11. The notepad ----
+    // ---- The notepad ----
 
     [Fact]
     public void ANoteOfAKeyDialogueAsksItsTopicAgain()
