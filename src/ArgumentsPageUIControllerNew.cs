@@ -844,9 +844,7 @@ public class ArgumentsPageUIControllerNew : MonoBehaviourWait
                     }
                 }
 
-                if (cSheet.latestStatIncreases.Count > 0) {
-                    notificationUIController.CreateStatNotifications (cSheet.latestStatIncreases);
-                }
+                notificationUIController.CreateStatNotifications (cSheet.latestStatIncreases);
                 if (foundArg != null) {
                     var newWness = currentCase.currentCaseEntity.Dialogues.FindAll (x => foundArg.allows.Contains (x.uniqueName) && x.dialogueType == "potentialWitness");
                     if (newWness != null) {

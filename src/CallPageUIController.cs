@@ -181,10 +181,7 @@ public class CallPageUIController : MonoBehaviourWait
                 
             }
 
-            if (charSheet.latestStatIncreases.Count > 0)
-            {
-                notificationUIController.CreateStatNotifications(charSheet.latestStatIncreases);
-            }
+            notificationUIController.CreateStatNotifications(charSheet.latestStatIncreases);
 
             // LogKeyDialogue is called only for key dialogues. After tutorial step 10 the notepad
             // is opened, or refilled if it is already open.
