@@ -130,9 +130,8 @@ public partial class GameScene
         studyHover.effectedImages = page.StudyButton.GetComponent<Image>();
         studyHover.hoverEnabled = true;
         // The pointer over the study button lights it as the page's colours say.
-        var hover = page.StudyButton.GetComponent<HoverTween>();
-        UnityEventTools.AddPersistentListener(page.StudyButton.gameObject.AddComponent<OnMouseEnterEvent>().PointerEnterEvent, hover.Hover);
-        UnityEventTools.AddPersistentListener(page.StudyButton.gameObject.AddComponent<OnMouseExitEvent>().OnMouseExit, hover.UnHover);
+        UnityEventTools.AddPersistentListener(page.StudyButton.gameObject.AddComponent<OnMouseEnterEvent>().PointerEnterEvent, studyHover.Hover);
+        UnityEventTools.AddPersistentListener(page.StudyButton.gameObject.AddComponent<OnMouseExitEvent>().OnMouseExit, studyHover.UnHover);
         page.DefaultButton = Variation("DefaultVariation", page.transform, page.DefaultVariation, "Default");
         page.FocusButton = Variation("FocusVariation", page.transform, page.FocusVariation, "Focus");
         page.SpinButton = Variation("SpinVariation", page.transform, page.SpinVariation, "Spin");
