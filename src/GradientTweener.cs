@@ -117,9 +117,7 @@ public class GradientTweener : MonoBehaviourWait {
         }
     }
     /// <summary>
-    /// When isInstant is true, the method does nothing at all, and onComplete never fires. The
-    /// third branch passes null instead of onComplete, so callers using that gradient type get no
-    /// completion.
+    /// When isInstant is true, the method does nothing at all, and onComplete never fires.
     /// </summary>
     public void TweenGradientSingleColor(Color single,float duration,UnityAction onComplete = null,bool isInstant = false) {
 
@@ -155,7 +153,7 @@ public class GradientTweener : MonoBehaviourWait {
                     single,
                     single,
                     duration
-                    ,null,
+                    ,onComplete,
                     0.25f,
                     0.5f,
                     0.75f);
