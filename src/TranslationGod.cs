@@ -718,11 +718,12 @@ public class TranslationGod : MonoBehaviour
             string japaneseText = cols[ImportJapaneseTextColumnIndex];
             string proofText = cols[ImportProofReadTextColumnIndex];
 
-            // theText stays empty unless the ch toggle is on. With the toggle off, every field
-            // handled below is written as an empty string. The jp and proof toggles are not read
-            // here.
+            // theText takes the column of the first language toggle that is on (ch, jp, then
+            // proof). With all three off, every field handled below is written as an empty string.
             string theText = string.Empty;
             if (ch.isOn) theText = cols[ImportChineseTextColumnIndex];
+            else if (jp.isOn) theText = japaneseText;
+            else if (proof.isOn) theText = proofText;
 
             if (theType == "CASE_INFO")
             {
@@ -763,10 +764,14 @@ public class TranslationGod : MonoBehaviour
             else if (theType == "CHARACTER_NAME" && englishText != "Player Character")
             {
                 Debug.Log("English:" + englishText);
-                // Characters are looked up by their English name, which must still be in place. If
-                // no match is found, characterEntity is null and the next line throws. Running the
-                // import a second time on an already renamed case fails here.
+                // Characters are looked up by their English name. A row whose name the case lacks
+                // is logged and skipped, as unmatched dialogue rows are.
                 CharacterEntity characterEntity = cController.currentCaseEntity.Characters.Find(x => x.characterName == englishText);
+                if (characterEntity == null)
+                {
+                    Debug.Log("Sorun:" + englishText);
+                    continue;
+                }
                 Debug.Log("Character entity isim " + characterEntity.characterName + " 'di");
                 characterEntity.characterName = theText;
                 Debug.Log("Artık " + characterEntity.characterName);
@@ -894,11 +899,13 @@ public class TranslationGod : MonoBehaviour
                 if (d == null)
                 {
                     // If the exact key is not found, the lookup tries again without the first
-                    // character. An empty key makes Substring(1) throw.
+                    // character, and the key found that way is used for the other lists too. An
+                    // empty key makes Substring(1) throw.
                     DialogueItemEntity dd = cController.currentCaseEntity.Dialogues.Find(x => x.uniqueName == key.Substring(1));
                     if (dd != null)
                     {
                         d = dd;
+                        key = dd.uniqueName;
                     }
                 }
                 if (d != null)
@@ -935,9 +942,8 @@ public class TranslationGod : MonoBehaviour
                     }
 
                     // An empty cell, or one that the parser changed to "_", falls back to English,
-                    // so titles are never left blank. This check looks at the Chinese column
-                    // whatever the toggles are set to.
-                    if (chineseText.Trim() == "" || chineseText.Trim() == string.Empty || chineseText.Trim() == "_")
+                    // so titles are never left blank.
+                    if (theText.Trim() == "" || theText.Trim() == string.Empty || theText.Trim() == "_")
                     {
                         theText = englishText;
                     }
@@ -945,9 +951,6 @@ public class TranslationGod : MonoBehaviour
                     d.dialogueTitle = theText;
 
 
-                    // The other lists are searched with the original key, not the key with its
-                    // first character removed. When only the fallback lookup matched, the copies
-                    // in these lists are not updated.
                     DialogueItemEntity di = cController.currentCaseEntity.CaseDialogueStarts.Find(x => x.uniqueName == key);
                     if (di != null)
                     {
@@ -995,6 +998,7 @@ public class TranslationGod : MonoBehaviour
                     if (dd != null)
                     {
                         d = dd;
+                        key = dd.uniqueName;
                     }
                 }
 
@@ -1043,6 +1047,7 @@ public class TranslationGod : MonoBehaviour
                     if (dd != null)
                     {
                         d = dd;
+                        key = dd.uniqueName;
                     }
                 }
 
@@ -1089,6 +1094,7 @@ public class TranslationGod : MonoBehaviour
                     if (dd != null)
                     {
                         d = dd;
+                        key = dd.uniqueName;
                     }
                 }
                 if (d != null)
@@ -1133,6 +1139,7 @@ public class TranslationGod : MonoBehaviour
                     if (dd != null)
                     {
                         d = dd;
+                        key = dd.uniqueName;
                     }
                 }
                 if (d != null)
@@ -1178,6 +1185,7 @@ public class TranslationGod : MonoBehaviour
                     if (dd != null)
                     {
                         d = dd;
+                        key = dd.uniqueName;
                     }
                 }
                 if (d != null)
@@ -1223,6 +1231,7 @@ public class TranslationGod : MonoBehaviour
                     if (dd != null)
                     {
                         d = dd;
+                        key = dd.uniqueName;
                     }
                 }
                 if (d != null)

@@ -53,6 +53,7 @@ public class ToolsTests : GameTest
         string krut = shipped.Characters[0].characterName;
         var variations = JsonUtility.FromJson<ArgumentVariationsEntity>(File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "cases", "en", "case0-argument-variations.txt")));
         string argument = variations.variations[0].uniqueName;
+        var keyDialogue = shipped.KeyDialogues[0];
         var host = OpenTool();
 
         host.Execute("click Export");
@@ -61,7 +62,8 @@ public class ToolsTests : GameTest
 
         WebSheet($"CASE_INFO$CaseName$_$FALSE${shipped.CaseName}$夜市案$夜市$_",
                  $"CHARACTER_NAME$_$_$FALSE${krut}$克鲁特$_$_",
-                 $"DIALOGUE_FOCUS_VARIATION${argument}$_$FALSE$_$焦点$_$_");
+                 $"DIALOGUE_FOCUS_VARIATION${argument}$_$FALSE$_$焦点$_$_",
+                 $"DIALOGUE_TITLE$'{keyDialogue.uniqueName}$_$FALSE${keyDialogue.dialogueTitle}$_$事件の日$_");
         host.Execute("type WebFile web.txt");
         host.Execute("click Combine");
         host.Execute("wait 10");
@@ -83,10 +85,20 @@ public class ToolsTests : GameTest
         Assert.Equal("焦点", importedVariations.variations[0].textVariations[0]);
         Assert.Equal(variations.variations[0].textVariations[1], importedVariations.variations[0].textVariations[1]);
         Assert.Contains("CASE_INFO$CaseName$_$FALSE$_$夜市案$_$_", File.ReadAllLines(Path.Combine(ExportPath, "translationExport.txt")));
+        Assert.Equal(keyDialogue.dialogueTitle, imported.Dialogues.Find(d => d.uniqueName == keyDialogue.uniqueName).dialogueTitle);
+
+        // The Japanese column instead, for a key found without the sheet's leading apostrophe.
+        host.Execute("click Chinese");
+        host.Execute("click Japanese");
+        host.Execute("click Import");
+        imported = JsonUtility.FromJson<CaseEntity>(File.ReadAllText(Path.Combine(ExportPath, "TranslationJsonExport.txt")));
+        Assert.Equal("夜市", imported.CaseName);
+        Assert.Equal("事件の日", imported.Dialogues.Find(d => d.uniqueName == keyDialogue.uniqueName).dialogueTitle);
+        Assert.Equal("事件の日", imported.KeyDialogues[0].dialogueTitle);
     }
 
     [Fact]
-    public void ASheetRowForACharacterTheCaseLacksStopsTheImportBeforeAnythingIsWritten()
+    public void ASheetRowForACharacterTheCaseLacksIsSkippedAndTheRestIsImported()
     {
         var host = OpenTool();
         Directory.CreateDirectory(ExportPath);
@@ -96,9 +108,10 @@ public class ToolsTests : GameTest
 
         host.Execute("click Import");
 
-        Assert.Contains(logs, l => l.StartsWith("Exception: NullReferenceException"));
-        Assert.False(File.Exists(Path.Combine(ExportPath, "TranslationJsonExport.txt")));
-        Assert.False(File.Exists(Path.Combine(ExportPath, "translationExport.txt")));
+        Assert.DoesNotContain(logs, l => l.StartsWith("Exception"));
+        var imported = JsonUtility.FromJson<CaseEntity>(File.ReadAllText(Path.Combine(ExportPath, "TranslationJsonExport.txt")));
+        Assert.Equal("夜市案", imported.CaseName);
+        Assert.Equal(ShippedCase0().Characters.Select(c => c.characterName), imported.Characters.Select(c => c.characterName));
     }
 
     // ---- Web helper, against a server on this machine ----
