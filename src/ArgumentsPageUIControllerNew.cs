@@ -61,6 +61,7 @@ public class ArgumentsPageUIControllerNew : MonoBehaviourWait
 
     #region Data
     public int currentArgumentGroupIndex = -1;
+    UnityAction studyListener;
     public Dictionary<string, Text> currentArgumentItems;
     public Dictionary<int, Text> argumentGroupItems;
     public Dictionary<int, int> groupItemDeadEndState;
@@ -175,9 +176,9 @@ public class ArgumentsPageUIControllerNew : MonoBehaviourWait
                         });
                         StudyButton.GetComponent<HoverTween> ().original = studyHoverOriginal;
                         StudyButton.GetComponent<HoverTween> ().hoverColor = studyHoverExtra;
-                        // After tutorial step 45 the old study handler is removed before a new one
-                        // is added, so the button studies only the latest group. Before that step,
-                        // the handlers pile up.
+                        // After tutorial step 45 every handler is removed before a new one is
+                        // added. Before that step only the last study handler is, so the
+                        // tutorial's own handler stays and the button studies only the latest group.
                         if (tController.CurrentTutorialStep > 45) {
                             StudyButton.onClick.RemoveAllListeners ();
                         }
@@ -186,7 +187,8 @@ public class ArgumentsPageUIControllerNew : MonoBehaviourWait
                         if (tController.CurrentTutorialStep < 32) {
                             StudyButton.interactable = false;
                         }
-                        StudyButton.onClick.AddListener (delegate {
+                        StudyButton.onClick.RemoveListener (studyListener);
+                        StudyButton.onClick.AddListener (studyListener = delegate {
                             ImproveArgument (indexNo);
                         });
                         MakeVariationButtonSelected (DefaultButton, false);
@@ -280,7 +282,8 @@ public class ArgumentsPageUIControllerNew : MonoBehaviourWait
                         if (tController.CurrentTutorialStep < 32) {
                             StudyButton.interactable = false;
                         }
-                        StudyButton.onClick.AddListener (delegate {
+                        StudyButton.onClick.RemoveListener (studyListener);
+                        StudyButton.onClick.AddListener (studyListener = delegate {
                             ImproveArgument (indexNo);
                         });
                     });

@@ -92,6 +92,7 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => listeners.Add(call);
+        public void RemoveListener(UnityAction call) => listeners.Remove(call);
         public void Invoke() => InvokeAll(new object[0], d => ((UnityAction)d)());
     }
 
