@@ -3,11 +3,6 @@ using Pixelplacement.TweenSystem;
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum FadeType
-{
-    FadeIn,
-    FadeOut
-}
 public class FadeTween : MonoBehaviour
 {
     public FadeType fadeType;

@@ -589,14 +589,3 @@ public class JurorTweenController : MonoBehaviourWait
         image.transform.GetChild(0).GetComponent<Image>().pixelsPerUnitMultiplier = v.y;
     }
 }
-
-public enum JuryEffectResultType
-{
-    Competition,
-    Unity,
-    Instant,
-    Linear,
-    Lean,
-    BarTween,
-    Randomized
-}

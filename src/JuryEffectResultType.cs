@@ -3,5 +3,5 @@
 /// </summary>
 public enum JuryEffectResultType
 {
-    Competition, Linear, Instant, Lean
+    Competition, Unity, Instant, Linear, Lean, BarTween, Randomized
 }

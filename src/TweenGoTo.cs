@@ -1,12 +1,6 @@
 using Pixelplacement;
 using UnityEngine;
 
-public enum TweenType
-{
-    EaseInStrong,
-    EaseLinear
-}
-
 /// <summary>
 /// Moves this transform either by vector3Offset from where it is now, or, when the offset is zero,
 /// to the destination's position.
