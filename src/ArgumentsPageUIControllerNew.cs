@@ -177,8 +177,9 @@ public class ArgumentsPageUIControllerNew : MonoBehaviourWait
                         StudyButton.GetComponent<HoverTween> ().original = studyHoverOriginal;
                         StudyButton.GetComponent<HoverTween> ().hoverColor = studyHoverExtra;
                         // After tutorial step 45 every handler is removed before a new one is
-                        // added. Before that step only the last study handler is, so the
-                        // tutorial's own handler stays and the button studies only the latest group.
+                        // added. Before that step only the page's last study handler is removed,
+                        // so the tutorial's own handler stays. Either way the button studies only
+                        // the latest group.
                         if (tController.CurrentTutorialStep > 45) {
                             StudyButton.onClick.RemoveAllListeners ();
                         }
